@@ -1,0 +1,14 @@
+namespace Facade.Structs
+{
+    using System.Runtime.InteropServices;
+
+    /// <summary>
+    /// Two ints, matching the native struct.
+    /// </summary>
+    [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)]
+    public struct CppPointRemoved
+    {
+        public int SessionId;
+        public int PointNumber;
+    }
+}

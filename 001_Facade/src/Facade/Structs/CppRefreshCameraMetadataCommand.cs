@@ -1,0 +1,10 @@
+namespace Facade.Structs
+{
+	/// <summary>
+	/// Carries only the session to refresh; layout must stay one int to match native code.
+	/// </summary>
+	public struct CppRefreshCameraMetadataCommand
+	{
+		public int SessionId;
+	}
+}
