@@ -5,19 +5,19 @@ namespace Ixdalin.FeatureBits
     /// </summary>
     public enum CommandGroups
     {
-        Connection,
-        System,
-        AlarmsAndEvents,
+        Unauthenticated,
+        Settings,
+        Panel,
         Area,
         Door,
         Output,
-        Thermostat,
+        Shedule,
         Point,
-        RemoteUser,
-        Programming,
-        Test,
-        Diagnostic,
-        FirmwareUpdate,
+        RemoteAccess,
+        AdminDiagnostics,
+        AdminAccess,
+        Diagnostics,
+        AdminLAN,
         Users
     }
 }

@@ -213,9 +213,9 @@ namespace Ixdalin.FeatureBits
                 ALinkProtocolVersion = GetVersionFromBytes(_panelInfoBits.Skip(19).Take(4))
             };
             
-            // The firmware version is optional and is only read when the panel sends bytes past
-            // offset 22.
-            if (_panelInfoBits.Length >= 24)
+            // The firmware version is optional and is only read when the panel sends all four of
+            // its bytes, offsets 23 to 26.
+            if (_panelInfoBits.Length >= 27)
             {
                 dto.FirmwareVersion = GetVersionFromBytes(_panelInfoBits.Skip(23).Take(4));
             }

@@ -14,7 +14,7 @@ namespace Ixdalin.FeatureBits
         /// follow that order: formats 1 to 3 sit in byte 1, while later formats move to bytes 27
         /// and 30. Ordering by flag position therefore does not reproduce the format order.
         /// </summary>
-        public static readonly PanelCommands WhatAreYouCommand = new PanelCommands(CommandCodes.WhatAreYouCommand, "Unauthenticated commands", CommandGroups.Settings, new List<CommandFormat>() {
+        public static readonly PanelCommands WhatAreYouCommand = new PanelCommands(CommandCodes.UnauthenticatedCommands, "Unauthenticated commands", CommandGroups.Settings, new List<CommandFormat>() {
             new CommandFormat() { FormatNumber = 1, ByteNumber = 1,  BitNumber = 1,  Description = "What are you"},
             new CommandFormat() { FormatNumber = 2, ByteNumber = 1,  BitNumber = 2,  Description = "What are you(1) + panel time" },
             new CommandFormat() { FormatNumber = 3, ByteNumber = 1,  BitNumber = 3,  Description = "What are you(2) + Alink version + feature bits" },
@@ -24,26 +24,26 @@ namespace Ixdalin.FeatureBits
             new CommandFormat() { FormatNumber = 7, ByteNumber = 30, BitNumber = 4,  Description = "Panel Info + Commands, Features, Protocols. PIEs" }
             });
 
-        public static readonly PanelCommands SetupEncryptionCommand = new PanelCommands(CommandCodes.SetupEncryptionCommand, "Setup encryption", CommandGroups.Unauthenticated, new List<CommandFormat>() {
+        public static readonly PanelCommands SetupEncryptionCommand = new PanelCommands(CommandCodes.SetupEncryption, "Setup encryption", CommandGroups.Unauthenticated, new List<CommandFormat>() {
             new CommandFormat() { FormatNumber = 1, ByteNumber = 1,  BitNumber = 4, Description = "Setup encryption" }
             });
 
-        public static readonly PanelCommands PublicKeyCommand = new PanelCommands(CommandCodes.PublicKeyCommand, "Public Key", CommandGroups.Unauthenticated, new List<CommandFormat>() {
+        public static readonly PanelCommands PublicKeyCommand = new PanelCommands(CommandCodes.PublicKey, "Public Key", CommandGroups.Unauthenticated, new List<CommandFormat>() {
             new CommandFormat() { FormatNumber = 1, ByteNumber = 1,  BitNumber = 5,  Description = "Public Key" }
             });
 
-        public static readonly PanelCommands CheckEncryptionCommand = new PanelCommands(CommandCodes.CheckEncryptionCommand, "Check encryption", CommandGroups.Unauthenticated, new List<CommandFormat>() {
+        public static readonly PanelCommands CheckEncryptionCommand = new PanelCommands(CommandCodes.CheckEncryption, "Check encryption", CommandGroups.Unauthenticated, new List<CommandFormat>() {
             new CommandFormat() { FormatNumber = 1, ByteNumber = 1,  BitNumber = 6,  Description = "CHeck encryption" }
             });
 
-        public static readonly PanelCommands TerminstaeSessionCommand = new PanelCommands(CommandCodes.TerminstaeSession, "Terminate session", CommandGroups.Unauthenticated, new List<CommandFormat>() {
+        public static readonly PanelCommands TerminstaeSessionCommand = new PanelCommands(CommandCodes.TerminateSession, "Terminate session", CommandGroups.Unauthenticated, new List<CommandFormat>() {
             new CommandFormat() { FormatNumber = 1, ByteNumber = 1,  BitNumber = 7,  Description = "Terminate session" }
             });
 
         /// <summary>
         /// Format 2 is flagged far from format 1, at byte 26 bit 6.
         /// </summary>
-        public static readonly PanelCommands Mode2LoginCommand = new PanelCommands(CommandCodes.Mode2Login, "Mode 2 login", CommandGroups.Unauthenticated, new List<CommandFormat>() {
+        public static readonly PanelCommands Mode2LoginCommand = new PanelCommands(CommandCodes.PasscodeAndUserTypeCheck, "Mode 2 login", CommandGroups.Unauthenticated, new List<CommandFormat>() {
             new CommandFormat() { FormatNumber = 1, ByteNumber = 1,  BitNumber = 8,  Description = "Mode 2 login" },
             new CommandFormat() { FormatNumber = 2, ByteNumber = 26, BitNumber = 6,  Description = "Mode 2 login with charset" }
             });
@@ -58,12 +58,12 @@ namespace Ixdalin.FeatureBits
             new CommandFormat() { FormatNumber = 2, ByteNumber = 2, BitNumber = 4,   Description = "Request Alarm Memory Summary with Tamper" }
             });
 
-        public static readonly PanelCommands RequestAllowedAreasforAreaActionCommand = new PanelCommands(CommandCodes.RequestAllowedAreasforAreaAction, "Request Allowed Areas for Area Action ", CommandGroups.Area , new List<CommandFormat>() {
+        public static readonly PanelCommands RequestAllowedAreasforAreaActionCommand = new PanelCommands(CommandCodes.RequestAllowedAreasForAreaAction, "Request Allowed Areas for Area Action ", CommandGroups.Area , new List<CommandFormat>() {
             new CommandFormat() { FormatNumber = 1, ByteNumber = 2,  BitNumber = 5,   Description = "Request single action" },
             new CommandFormat() { FormatNumber = 2, ByteNumber = 2,  BitNumber = 6,   Description = "Request multiple actions" }
             });
 
-        public static readonly PanelCommands RequestAllowedDoorsforDoorActionCommand = new PanelCommands(CommandCodes.RequestAllowedDoorsforDoorAction, "Request Allowed Doors for Door Action ", CommandGroups.Door , new List<CommandFormat>() {
+        public static readonly PanelCommands RequestAllowedDoorsforDoorActionCommand = new PanelCommands(CommandCodes.RequestAllowedDoorsForDoorAction, "Request Allowed Doors for Door Action ", CommandGroups.Door , new List<CommandFormat>() {
             new CommandFormat() { FormatNumber = 1, ByteNumber = 2,  BitNumber = 7,   Description = "Request single action" },
             new CommandFormat() { FormatNumber = 2, ByteNumber = 2,  BitNumber = 8,   Description = "Request multiple actions" }
             });
@@ -106,7 +106,7 @@ namespace Ixdalin.FeatureBits
         /// its own bit, so support for each one is announced on its own even where descriptions
         /// repeat.
         /// </summary>
-        public static readonly PanelCommands RequestTextHistoryEventsCommand = new PanelCommands(CommandCodes.RequestTextHistoryEvents, "Request Text History Events ", CommandGroups.Panel , new List<CommandFormat>() {
+        public static readonly PanelCommands RequestTextHistoryEventsCommand = new PanelCommands(CommandCodes.RequestHistoryTextEvents, "Request Text History Events ", CommandGroups.Panel , new List<CommandFormat>() {
             new CommandFormat() { FormatNumber = 1, ByteNumber = 4,  BitNumber = 1,   Description = "Single response, text only, no event id, Protocols 1 & 4" },
             new CommandFormat() { FormatNumber = 2, ByteNumber = 4,  BitNumber = 2,   Description = "Single response, text only, no event id, Protocols 1 & 4" },
             new CommandFormat() { FormatNumber = 3, ByteNumber = 4,  BitNumber = 3,   Description = "Single responses, text details, Protocols 1 & 4" },
@@ -386,7 +386,7 @@ namespace Ixdalin.FeatureBits
         /// <summary>
         /// Format 2 is announced at byte 25 bit 3.
         /// </summary>
-        public static readonly PanelCommands RequestSdi2NetworkModuleStateCommand = new PanelCommands(CommandCodes.RequestSdi2NetworkModuleState, "Request SDI2 Network Module State ", CommandGroups.Diagnostics , new List<CommandFormat>() {
+        public static readonly PanelCommands RequestSdi2NetworkModuleStateCommand = new PanelCommands(CommandCodes.RequestSDI2NetworkModuleState, "Request SDI2 Network Module State ", CommandGroups.Diagnostics , new List<CommandFormat>() {
             new CommandFormat() { FormatNumber = 1, ByteNumber = 13,  BitNumber = 8,   Description = "Request SDI2 Network Module State " },
             new CommandFormat() { FormatNumber = 2, ByteNumber = 25,  BitNumber = 3,   Description = "Request SDI2 Network Module State With Nodule 2 Cloud State" }
             });
@@ -445,7 +445,7 @@ namespace Ixdalin.FeatureBits
             new CommandFormat() { FormatNumber = 1, ByteNumber = 15,  BitNumber = 3,   Description = "Request Panel UTC Date Time " }
             });
 
-        public static readonly PanelCommands SetPanelUtcDateTimeCommand = new PanelCommands(CommandCodes.SetPanelUtcDateTime, "Set Panel UTC Date Time ", CommandGroups.Settings , new List<CommandFormat>() {
+        public static readonly PanelCommands SetPanelUtcDateTimeCommand = new PanelCommands(CommandCodes.SetPanelUTCDateTime, "Set Panel UTC Date Time ", CommandGroups.Settings , new List<CommandFormat>() {
             new CommandFormat() { FormatNumber = 1, ByteNumber = 15,  BitNumber = 4,   Description = "Set Panel UTC Date Time " }
             });
 
@@ -498,7 +498,7 @@ namespace Ixdalin.FeatureBits
             new CommandFormat() { FormatNumber = 1, ByteNumber = 16,  BitNumber = 4,   Description = "Request User Information " }
         });
 
-        public static readonly PanelCommands SetUserInformationCommandCommand = new PanelCommands(CommandCodes.SetUserInformationCommand , "Set User Information Command ", CommandGroups.Users, new List<CommandFormat>() {
+        public static readonly PanelCommands SetUserInformationCommandCommand = new PanelCommands(CommandCodes.SetUserInformation , "Set User Information Command ", CommandGroups.Users, new List<CommandFormat>() {
             new CommandFormat() { FormatNumber = 1, ByteNumber = 16,  BitNumber = 5,   Description = "Set User Information Command " }
             });
 
@@ -510,7 +510,7 @@ namespace Ixdalin.FeatureBits
             new CommandFormat() { FormatNumber = 2, ByteNumber = 24,  BitNumber = 3,   Description = "User Based Login For TUTK"}
             });
 
-        public static readonly PanelCommands RequestRawHistoryEventsExtCommand = new PanelCommands(CommandCodes.RequestRawHistoryEventsExt, "Request Raw History Events Ext ", CommandGroups.Panel, new List<CommandFormat>()
+        public static readonly PanelCommands RequestRawHistoryEventsExtCommand = new PanelCommands(CommandCodes.RequestRawHistoryEventsExtended, "Request Raw History Events Ext ", CommandGroups.Panel, new List<CommandFormat>()
         {
             new CommandFormat() { FormatNumber = 1, ByteNumber = 16,  BitNumber = 7,   Description = "Request Raw History Events Ext " }
         });
@@ -519,7 +519,7 @@ namespace Ixdalin.FeatureBits
             new CommandFormat() { FormatNumber = 1, ByteNumber = 16,  BitNumber = 8,   Description = "Request Bus Module Diagnostics Extended " }
             });
 
-        public static readonly PanelCommands RequestBypassedPointsExtCommand = new PanelCommands(CommandCodes.RequestBypassedPointsExt, "Request Bypassed Points Ext ", CommandGroups.Point , new List<CommandFormat>() {
+        public static readonly PanelCommands RequestBypassedPointsExtCommand = new PanelCommands(CommandCodes.RequestBypassedPointsExtended, "Request Bypassed Points Ext ", CommandGroups.Point , new List<CommandFormat>() {
             new CommandFormat() { FormatNumber = 1, ByteNumber = 17,  BitNumber = 1,   Description = "Request Bypassed Points Ext ", Deprecated = true }
             });
 
@@ -527,7 +527,7 @@ namespace Ixdalin.FeatureBits
             new CommandFormat() { FormatNumber = 1, ByteNumber = 17,  BitNumber = 2,   Description = "Service Bypass Points " }
             });
 
-        public static readonly PanelCommands RequestCloudIdCommand = new PanelCommands(CommandCodes.RequestCloudIdCommand, "Request Cloud Id", CommandGroups.Diagnostics , new List<CommandFormat>() {
+        public static readonly PanelCommands RequestCloudIdCommand = new PanelCommands(CommandCodes.RequestCloudId, "Request Cloud Id", CommandGroups.Diagnostics , new List<CommandFormat>() {
            new CommandFormat() { FormatNumber = 1, ByteNumber = 17,  BitNumber = 3,   Description = "Request Cloud Id" }
            });
 
@@ -541,7 +541,7 @@ namespace Ixdalin.FeatureBits
             new CommandFormat() { FormatNumber = 3, ByteNumber = 24,  BitNumber = 7,   Description = "Slice up to 1350 bytes, No Response" },
         });
 
-        public static readonly PanelCommands RequestFirmwareCrcCommand = new PanelCommands(CommandCodes.RequestFirmwareCrcCommand, "Request Firmware CRC ", CommandGroups.AdminLAN , new List<CommandFormat>() {
+        public static readonly PanelCommands RequestFirmwareCrcCommand = new PanelCommands(CommandCodes.RequestFirmwareCrc, "Request Firmware CRC ", CommandGroups.AdminLAN , new List<CommandFormat>() {
             new CommandFormat() { FormatNumber = 1, ByteNumber = 17,  BitNumber = 6,   Description = "Request FirmwareUpdate CRC " }
             });
 
@@ -579,18 +579,18 @@ namespace Ixdalin.FeatureBits
             new CommandFormat() { FormatNumber = 3, ByteNumber = 24,  BitNumber = 6,   Description = "Proctocol 4 and 5, No Response" }
         });
 
-        public static readonly PanelCommands RequestControlPanelConfigurationElementCrcCommand = new PanelCommands(CommandCodes.RequestControlPanelConfigurationElementCrcCommand, "Request Control Panel Configuration Element CRC ", CommandGroups.AdminDiagnostics , new List<CommandFormat>() {
+        public static readonly PanelCommands RequestControlPanelConfigurationElementCrcCommand = new PanelCommands(CommandCodes.RequestConfigElementCrc, "Request Control Panel Configuration Element CRC ", CommandGroups.AdminDiagnostics , new List<CommandFormat>() {
             new CommandFormat() { FormatNumber = 1, ByteNumber = 18,  BitNumber = 6,   Description = "Request Control Panel Configuration Element CRC ", Deprecated = true }
             });
 
-        public static readonly PanelCommands RequestControlPanelConfigurationElementCommand = new PanelCommands(CommandCodes.RequestControlPanelConfigurationElementCommand, "Request Control Panel Configuration Element ", CommandGroups.AdminDiagnostics , new List<CommandFormat>() {
+        public static readonly PanelCommands RequestControlPanelConfigurationElementCommand = new PanelCommands(CommandCodes.RequestConfigElement, "Request Control Panel Configuration Element ", CommandGroups.AdminDiagnostics , new List<CommandFormat>() {
             new CommandFormat() { FormatNumber = 1, ByteNumber = 18,  BitNumber = 7,   Description = "Request Control Panel Configuration Element ", Deprecated = true }
             });
 
-        public static readonly PanelCommands WriteControlPanelConfigurationElementCommand = new PanelCommands(CommandCodes.WriteControlPanelConfigurationElementCommand, "Write Control Panel Configuration Element ", CommandGroups.AdminDiagnostics , new List<CommandFormat>() {
+        public static readonly PanelCommands WriteControlPanelConfigurationElementCommand = new PanelCommands(CommandCodes.WriteConfigElement, "Write Control Panel Configuration Element ", CommandGroups.AdminDiagnostics , new List<CommandFormat>() {
             new CommandFormat() { FormatNumber = 1, ByteNumber = 18,  BitNumber = 8,   Description = "Write Control Panel Configuration Element ", Deprecated = true }
             });
-        public static readonly PanelCommands StartFirmwareUpdateCommand = new PanelCommands(CommandCodes.StartFirmwareUpdateCommand, "Start Firmware Update ", CommandGroups.AdminLAN, new List<CommandFormat>()
+        public static readonly PanelCommands StartFirmwareUpdateCommand = new PanelCommands(CommandCodes.StartFirmwareUpdate, "Start Firmware Update ", CommandGroups.AdminLAN, new List<CommandFormat>()
         {
             new CommandFormat() { FormatNumber = 1, ByteNumber = 19,  BitNumber = 1,   Description = "Start FirmwareUpdate Update " }
         });
@@ -603,7 +603,7 @@ namespace Ixdalin.FeatureBits
         /// <summary>
         /// Format 2 is announced at byte 28 bit 3.
         /// </summary>
-        public static readonly PanelCommands RequestModuleFirmwareStateCommand = new PanelCommands(CommandCodes.RequestModuleFirmwareState, "Request Module Firmware State ", CommandGroups.AdminLAN, new List<CommandFormat>()
+        public static readonly PanelCommands RequestModuleFirmwareStateCommand = new PanelCommands(CommandCodes.RequestModuleFirmwareStatus, "Request Module Firmware State ", CommandGroups.AdminLAN, new List<CommandFormat>()
         {
             new CommandFormat() { FormatNumber = 1, ByteNumber = 19,  BitNumber = 3,   Description = "Single Module" },
             new CommandFormat() { FormatNumber = 2, ByteNumber = 28,  BitNumber = 3,   Description = "Multiple Modules"}
@@ -616,7 +616,7 @@ namespace Ixdalin.FeatureBits
         /// <summary>
         /// Three consecutive bits in byte 19, one for each format.
         /// </summary>
-        public static readonly PanelCommands GetWirelessCommand = new PanelCommands(CommandCodes.GetWirelessCommand, "Get Wireless Info", CommandGroups.AdminDiagnostics, new List<CommandFormat>()
+        public static readonly PanelCommands GetWirelessCommand = new PanelCommands(CommandCodes.GetWirelessInfo, "Get Wireless Info", CommandGroups.AdminDiagnostics, new List<CommandFormat>()
         {
             new CommandFormat() { FormatNumber = 1, ByteNumber = 19,  BitNumber = 5,   Description = "Get Wireless Device List"},
             new CommandFormat() { FormatNumber = 2, ByteNumber = 19,  BitNumber = 6,   Description = "Get Wireless Item Status"},
@@ -627,7 +627,7 @@ namespace Ixdalin.FeatureBits
         /// Format 1 takes the last bit of byte 19, and formats 2 to 5 continue at byte 20 bits 1 to
         /// 4.
         /// </summary>
-        public static readonly PanelCommands SetWirelessCommand = new PanelCommands(CommandCodes.SetWirelessCommand, "Set Wireless Info", CommandGroups.AdminDiagnostics, new List<CommandFormat>()
+        public static readonly PanelCommands SetWirelessCommand = new PanelCommands(CommandCodes.SetWirelessInfo, "Set Wireless Info", CommandGroups.AdminDiagnostics, new List<CommandFormat>()
         {
             new CommandFormat() { FormatNumber = 1, ByteNumber = 19,  BitNumber = 8,   Description = "Cancel learn mode"},
             new CommandFormat() { FormatNumber = 2, ByteNumber = 20,  BitNumber = 1,   Description = "Set RFID"},
@@ -636,52 +636,52 @@ namespace Ixdalin.FeatureBits
             new CommandFormat() { FormatNumber = 5, ByteNumber = 20,  BitNumber = 4,   Description = "Remove"}
         });
 
-        public static readonly PanelCommands GetThermostatStatusCommand = new PanelCommands(CommandCodes.GetThermostatStatusCommand, "Get Thermostat Status ", CommandGroups.Shedule, new List<CommandFormat>()
+        public static readonly PanelCommands GetThermostatStatusCommand = new PanelCommands(CommandCodes.GetThermostatStatus, "Get Thermostat Status ", CommandGroups.Shedule, new List<CommandFormat>()
         {
             new CommandFormat() { FormatNumber = 1, ByteNumber = 20,  BitNumber = 5,   Description = "Get Thermostat Status " }
         });
 
-        public static readonly PanelCommands SetThermostatStatusCommand = new PanelCommands(CommandCodes.SetThermostatStatusCommand, "Set Thermostat Status ", CommandGroups.Shedule, new List<CommandFormat>()
+        public static readonly PanelCommands SetThermostatStatusCommand = new PanelCommands(CommandCodes.SetThermostatStatus, "Set Thermostat Status ", CommandGroups.Shedule, new List<CommandFormat>()
         {
             new CommandFormat() { FormatNumber = 1, ByteNumber = 20,  BitNumber = 6,   Description = "Set Thermostat Status " }
         });
 
-        public static readonly PanelCommands ReadConfigImageCommand = new PanelCommands(CommandCodes.ReadConfigImageCommand, "Read Config Image ", CommandGroups.AdminDiagnostics, new List<CommandFormat>()
+        public static readonly PanelCommands ReadConfigImageCommand = new PanelCommands(CommandCodes.ReadConfigImage, "Read Config Image ", CommandGroups.AdminDiagnostics, new List<CommandFormat>()
         {
             new CommandFormat() { FormatNumber = 1, ByteNumber = 20,  BitNumber = 7,   Description = "Read Config Image " }
         });
 
-        public static readonly PanelCommands WriteConfigImageCommand = new PanelCommands(CommandCodes.WriteConfigImageCommand, "Write Config Image ", CommandGroups.AdminDiagnostics, new List<CommandFormat>()
+        public static readonly PanelCommands WriteConfigImageCommand = new PanelCommands(CommandCodes.WriteConfigImage, "Write Config Image ", CommandGroups.AdminDiagnostics, new List<CommandFormat>()
         {
             new CommandFormat() { FormatNumber = 1, ByteNumber = 20,  BitNumber = 8,   Description = "Write Config Image " }
         });
 
-        public static readonly PanelCommands RequestConfigFeaturesCommand = new PanelCommands(CommandCodes.RequestConfigFeaturesCommand, "Request Config Features ", CommandGroups.AdminDiagnostics, new List<CommandFormat>()
+        public static readonly PanelCommands RequestConfigFeaturesCommand = new PanelCommands(CommandCodes.RequestConfigFeatures, "Request Config Features ", CommandGroups.AdminDiagnostics, new List<CommandFormat>()
         {
             new CommandFormat() { FormatNumber = 1, ByteNumber = 21,  BitNumber = 1,   Description = "Request Config Features " }
         });
 
-        public static readonly PanelCommands CommitConfigImageCommand = new PanelCommands(CommandCodes.CommitConfigImageCommand, "Commit Config Image ", CommandGroups.AdminDiagnostics, new List<CommandFormat>()
+        public static readonly PanelCommands CommitConfigImageCommand = new PanelCommands(CommandCodes.CommitConfigImage, "Commit Config Image ", CommandGroups.AdminDiagnostics, new List<CommandFormat>()
         {
             new CommandFormat() { FormatNumber = 1, ByteNumber = 21,  BitNumber = 2,   Description = "Commit Config Image " }
         });
 
-        public static readonly PanelCommands RequestConfigChecksumsCommand = new PanelCommands(CommandCodes.RequestConfigChecksumsCommand, "Request Config Checksums ", CommandGroups.AdminDiagnostics, new List<CommandFormat>()
+        public static readonly PanelCommands RequestConfigChecksumsCommand = new PanelCommands(CommandCodes.RequestConfigChecksums, "Request Config Checksums ", CommandGroups.AdminDiagnostics, new List<CommandFormat>()
         {
             new CommandFormat() { FormatNumber = 1, ByteNumber = 21,  BitNumber = 3,   Description = "Request Config Checksums " }
         });
 
-        public static readonly PanelCommands RequestPanelSpecificDataCommand = new PanelCommands(CommandCodes.RequestPanelSpecificDataCommand, "Request Panel Specific Data ", CommandGroups.AdminDiagnostics, new List<CommandFormat>()
+        public static readonly PanelCommands RequestPanelSpecificDataCommand = new PanelCommands(CommandCodes.RequestPanelSpecificData, "Request Panel Specific Data ", CommandGroups.AdminDiagnostics, new List<CommandFormat>()
         {
             new CommandFormat() { FormatNumber = 1, ByteNumber = 21,  BitNumber = 4,   Description = "Request Panel Specific Data " }
         });
 
-        public static readonly PanelCommands RequestConfigVersionCommand = new PanelCommands(CommandCodes.RequestConfigVersionCommand, "Request Config Version ", CommandGroups.AdminDiagnostics, new List<CommandFormat>()
+        public static readonly PanelCommands RequestConfigVersionCommand = new PanelCommands(CommandCodes.RequestConfigVersion, "Request Config Version ", CommandGroups.AdminDiagnostics, new List<CommandFormat>()
         {
             new CommandFormat() { FormatNumber = 1, ByteNumber = 21,  BitNumber = 5,   Description = "Request Config Version " }
         });
 
-        public static readonly PanelCommands RequestConfigBlockingFactorsCommand = new PanelCommands(CommandCodes.RequestConfigBlockingFactorsCommand, "Request Config Blocking Factors ", CommandGroups.AdminDiagnostics, new List<CommandFormat>()
+        public static readonly PanelCommands RequestConfigBlockingFactorsCommand = new PanelCommands(CommandCodes.RequestConfigBlockingFactors, "Request Config Blocking Factors ", CommandGroups.AdminDiagnostics, new List<CommandFormat>()
         {
             new CommandFormat() { FormatNumber = 1, ByteNumber = 21,  BitNumber = 6,   Description = "Request Config Blocking Factors " }
         });
@@ -690,7 +690,7 @@ namespace Ixdalin.FeatureBits
         /// Format 2 is flagged in byte 25 bit 4, next to the extra formats of WriteBigDataCommand
         /// at bits 5 and 6.
         /// </summary>
-        public static readonly PanelCommands ReadBigDataCommand = new PanelCommands(CommandCodes.ReadBigDataCommand, "Read Big Data ", CommandGroups.AdminDiagnostics, new List<CommandFormat>() {
+        public static readonly PanelCommands ReadBigDataCommand = new PanelCommands(CommandCodes.ReadBigData, "Read Big Data ", CommandGroups.AdminDiagnostics, new List<CommandFormat>() {
                 new CommandFormat() { FormatNumber = 1, ByteNumber = 21,  BitNumber = 7,   Description = "Read Big Data " },
                 new CommandFormat() { FormatNumber = 2, ByteNumber = 25,  BitNumber = 4,   Description = "Read Big Data, AMAX/AUS " }
             });
@@ -698,43 +698,43 @@ namespace Ixdalin.FeatureBits
         /// <summary>
         /// Formats 2 and 3 sit at byte 25 bits 5 and 6.
         /// </summary>
-        public static readonly PanelCommands WriteBigDataCommand = new PanelCommands(CommandCodes.WriteBigDataCommand, "Write Big Data ", CommandGroups.AdminDiagnostics, new List<CommandFormat>() {
+        public static readonly PanelCommands WriteBigDataCommand = new PanelCommands(CommandCodes.WriteBigData, "Write Big Data ", CommandGroups.AdminDiagnostics, new List<CommandFormat>() {
             new CommandFormat() { FormatNumber = 1, ByteNumber = 21,  BitNumber = 8,   Description = "Write Big Data " },
             new CommandFormat() { FormatNumber = 2, ByteNumber = 25,  BitNumber = 5,   Description = "Write Big Data, IP Module UID " },
             new CommandFormat() { FormatNumber = 3, ByteNumber = 25,  BitNumber = 6,   Description = "Write Big Data, AMAX/AUS " }
             });
 
-        public static readonly PanelCommands SendDomesticReportCommand = new PanelCommands(CommandCodes.SendDomesticReportCommand, "Send Domestic Report ", CommandGroups.AdminAccess, new List<CommandFormat>()
+        public static readonly PanelCommands SendDomesticReportCommand = new PanelCommands(CommandCodes.SendDomesticReport, "Send Domestic Report ", CommandGroups.AdminAccess, new List<CommandFormat>()
         {
             new CommandFormat() { FormatNumber = 1, ByteNumber = 22,  BitNumber = 1,   Description = "Send Domestic Report " }
         });
 
-        public static readonly PanelCommands AesCbcSetupCommand = new PanelCommands(CommandCodes.AesCbcSetupCommand, "Aes Cbc Setup ", CommandGroups.Diagnostics, new List<CommandFormat>()
+        public static readonly PanelCommands AesCbcSetupCommand = new PanelCommands(CommandCodes.AesCbcSetup, "Aes Cbc Setup ", CommandGroups.Diagnostics, new List<CommandFormat>()
         {
             new CommandFormat() { FormatNumber = 1, ByteNumber = 22,  BitNumber = 2,   Description = "Aes Cbc Setup " }
         });
 
-        public static readonly PanelCommands AesCbcEncryptCommand = new PanelCommands(CommandCodes.AesCbcEncryptCommand, "Aes Cbc Encrypt ", CommandGroups.Diagnostics, new List<CommandFormat>()
+        public static readonly PanelCommands AesCbcEncryptCommand = new PanelCommands(CommandCodes.AesCbcEncrypt, "Aes Cbc Encrypt ", CommandGroups.Diagnostics, new List<CommandFormat>()
         {
             new CommandFormat() { FormatNumber = 1, ByteNumber = 22,  BitNumber = 3,   Description = "Aes Cbc Encrypt " }
         });
 
-        public static readonly PanelCommands AesCbcDecryptCommand = new PanelCommands(CommandCodes.AesCbcDecryptCommand, "Aes Cbc Decrypt ", CommandGroups.Diagnostics, new List<CommandFormat>()
+        public static readonly PanelCommands AesCbcDecryptCommand = new PanelCommands(CommandCodes.AesCbcDecrypt, "Aes Cbc Decrypt ", CommandGroups.Diagnostics, new List<CommandFormat>()
         {
             new CommandFormat() { FormatNumber = 1, ByteNumber = 22,  BitNumber = 4,   Description = "Aes Cbc Decrypt " }
         });
 
-        public static readonly PanelCommands AesCbcDoneCommand = new PanelCommands(CommandCodes.AesCbcDoneCommand, "Aes Cbc Done ", CommandGroups.Diagnostics, new List<CommandFormat>()
+        public static readonly PanelCommands AesCbcDoneCommand = new PanelCommands(CommandCodes.AesCbcDone, "Aes Cbc Done ", CommandGroups.Diagnostics, new List<CommandFormat>()
         {
             new CommandFormat() { FormatNumber = 1, ByteNumber = 22,  BitNumber = 5,   Description = "Aes Cbc Done " }
         });
 
-        public static readonly PanelCommands AesCbcMonteCarloCommand = new PanelCommands(CommandCodes.AesCbcMonteCarloCommand, "Aes Cbc Monte Carlo ", CommandGroups.Diagnostics, new List<CommandFormat>()
+        public static readonly PanelCommands AesCbcMonteCarloCommand = new PanelCommands(CommandCodes.AesCbcMonteCarlo, "Aes Cbc Monte Carlo ", CommandGroups.Diagnostics, new List<CommandFormat>()
         {
             new CommandFormat() { FormatNumber = 1, ByteNumber = 22,  BitNumber = 6,   Description = "Aes Cbc Monte Carlo " }
         });
 
-        public static readonly PanelCommands TestSubscriptionCommand = new PanelCommands(CommandCodes.TestSubscriptionCommand, "Test Subscription ", CommandGroups.Settings, new List<CommandFormat>()
+        public static readonly PanelCommands TestSubscriptionCommand = new PanelCommands(CommandCodes.TestSubscription, "Test Subscription ", CommandGroups.Settings, new List<CommandFormat>()
         {
             new CommandFormat() { FormatNumber = 1, ByteNumber = 22,  BitNumber = 7,   Description = "Test Subscription " }
         });
@@ -743,7 +743,7 @@ namespace Ixdalin.FeatureBits
         /// Variant order matches SetSubscriptionsCommand, but each variant uses its own bit in
         /// bytes 22, 25, 27, 28 and 30.
         /// </summary>
-        public static readonly PanelCommands RequestSubscriptionsCommand = new PanelCommands(CommandCodes.RequestSubscriptionsCommand, "Request Subscriptions ", CommandGroups.Settings, new List<CommandFormat>()
+        public static readonly PanelCommands RequestSubscriptionsCommand = new PanelCommands(CommandCodes.RequestSubscriptions, "Request Subscriptions ", CommandGroups.Settings, new List<CommandFormat>()
         {
                 new CommandFormat() { FormatNumber = 1, ByteNumber = 22,  BitNumber = 8,   Description = "Request Subscriptions" },
                 new CommandFormat() { FormatNumber = 2, ByteNumber = 25,  BitNumber = 7,   Description = "With WalkTest and Panel " },
@@ -757,37 +757,37 @@ namespace Ixdalin.FeatureBits
             new CommandFormat() { FormatNumber = 1, ByteNumber = 23,  BitNumber = 1,   Description = "Update Restricted User Access " }
         });
 
-        public static readonly PanelCommands RequestConfiguredUsersCommand = new PanelCommands(CommandCodes.RequestConfiguredUsersCommand, "Request Configured Users ", CommandGroups.Users, new List<CommandFormat>()
+        public static readonly PanelCommands RequestConfiguredUsersCommand = new PanelCommands(CommandCodes.RequestConfiguredUsers, "Request Configured Users ", CommandGroups.Users, new List<CommandFormat>()
         {
             new CommandFormat() { FormatNumber = 1, ByteNumber = 23,  BitNumber = 2,   Description = "Configured Users" }
         });
 
-        public static readonly PanelCommands ActivateWalkTestCommand = new PanelCommands(CommandCodes.ActivateWalkTestCommand, "Activate Walk Test",CommandGroups.Diagnostics , new List<CommandFormat>() {
+        public static readonly PanelCommands ActivateWalkTestCommand = new PanelCommands(CommandCodes.ActivateWalkTest, "Activate Walk Test",CommandGroups.Diagnostics , new List<CommandFormat>() {
             new CommandFormat() { FormatNumber = 1, ByteNumber = 23,  BitNumber = 4,   Description = "Walk Test", Deprecated = true }
             });
 
-        public static readonly PanelCommands PerformCustomFunctionCommand = new PanelCommands(CommandCodes.PerformCustomFunctionCommand, "Perform Custom Function ", CommandGroups.AdminLAN, new List<CommandFormat>()
+        public static readonly PanelCommands PerformCustomFunctionCommand = new PanelCommands(CommandCodes.PerformCustomFunction, "Perform Custom Function ", CommandGroups.AdminLAN, new List<CommandFormat>()
         {
                 new CommandFormat() { FormatNumber = 1, ByteNumber = 23,  BitNumber = 5,   Description = "Perform Custom Function " },
                 new CommandFormat() { FormatNumber = 2, ByteNumber = 23,  BitNumber = 6,   Description = "Perform Custom Function Format 2" }
             });
 
-        public static readonly PanelCommands AuthorizeFirmwareUpdateCommand = new PanelCommands(CommandCodes.AuthorizeFirmwareUpdateCommand, "Authorize Firmware Update ", CommandGroups.AdminLAN, new List<CommandFormat>()
+        public static readonly PanelCommands AuthorizeFirmwareUpdateCommand = new PanelCommands(CommandCodes.AuthorizeFirmwareUpdate, "Authorize Firmware Update ", CommandGroups.AdminLAN, new List<CommandFormat>()
         {
             new CommandFormat() { FormatNumber = 1, ByteNumber = 24,  BitNumber = 4,   Description = "Authorize FirmwareUpdate Update " }
         });
 
-        public static readonly PanelCommands RequestPanelDiagnosticsCommand = new PanelCommands(CommandCodes.RequestPanelDiagnosticsCommand, "Request Panel Diagnostics", CommandGroups.Settings, new List<CommandFormat>()
+        public static readonly PanelCommands RequestPanelDiagnosticsCommand = new PanelCommands(CommandCodes.RequestPanelDiagnostics, "Request Panel Diagnostics", CommandGroups.Settings, new List<CommandFormat>()
         {
             new CommandFormat() { FormatNumber = 1, ByteNumber = 25,  BitNumber = 8,   Description = "Panel Diagnostics" }
         });
 
-        public static readonly PanelCommands RequestConfiguredUserNamesCommand = new PanelCommands(CommandCodes.RequestConfiguredUserNamesCommand, "Request Configured User Names", CommandGroups.Users, new List<CommandFormat>()
+        public static readonly PanelCommands RequestConfiguredUserNamesCommand = new PanelCommands(CommandCodes.RequestConfiguredUserNames, "Request Configured User Names", CommandGroups.Users, new List<CommandFormat>()
         {
             new CommandFormat() { FormatNumber = 1, ByteNumber = 26,  BitNumber = 1,   Description = "User Names" }
         });
 
-        public static readonly PanelCommands SetupEnginieeringLogRetrieveCommand = new PanelCommands(CommandCodes.SetupEnginieeringLogRetrieveCommand, "Setup Engineering Log Retrieve", CommandGroups.AdminAccess, new List<CommandFormat>()
+        public static readonly PanelCommands SetupEnginieeringLogRetrieveCommand = new PanelCommands(CommandCodes.SetupEngineeringLogRetrieve, "Setup Engineering Log Retrieve", CommandGroups.AdminAccess, new List<CommandFormat>()
         {
             new CommandFormat() { FormatNumber = 1, ByteNumber = 26,  BitNumber = 2,   Description = "Setup" }
         });
@@ -795,28 +795,28 @@ namespace Ixdalin.FeatureBits
         /// <summary>
         /// Format 2 is announced at byte 29 bit 6.
         /// </summary>
-        public static readonly PanelCommands GetEngineeringLogChunk = new PanelCommands(CommandCodes.GetEngineeringLogChunkCommand, "Get Engineering Log Chunk", CommandGroups.AdminAccess, new List<CommandFormat>()
+        public static readonly PanelCommands GetEngineeringLogChunk = new PanelCommands(CommandCodes.GetEngineeringLogChunk, "Get Engineering Log Chunk", CommandGroups.AdminAccess, new List<CommandFormat>()
         {
             new CommandFormat() { FormatNumber = 1, ByteNumber = 26,  BitNumber = 3,   Description = "Get Log Chunk" },
             new CommandFormat() { FormatNumber = 2, ByteNumber = 29,  BitNumber = 6,   Description = "Get Log Chunk Starting at Chunk Number"},
         });
 
-        public static readonly PanelCommands RequestCardTypeCommand = new PanelCommands(CommandCodes.RequestCardTypeCommand, "Request card type", CommandGroups.Diagnostics, new List<CommandFormat>()
+        public static readonly PanelCommands RequestCardTypeCommand = new PanelCommands(CommandCodes.RequestCardType, "Request card type", CommandGroups.Diagnostics, new List<CommandFormat>()
         {
             new CommandFormat() { FormatNumber = 1, ByteNumber = 26,  BitNumber = 4,   Description = "Request card type" }
         });
 
-        public static readonly PanelCommands SilenceClearBellsCommand = new PanelCommands(CommandCodes.SilenceClearBellsCommand, "Silence and clear bells", CommandGroups.Diagnostics, new List<CommandFormat>()
+        public static readonly PanelCommands SilenceClearBellsCommand = new PanelCommands(CommandCodes.SilenceClearBells, "Silence and clear bells", CommandGroups.Diagnostics, new List<CommandFormat>()
         {
             new CommandFormat() { FormatNumber = 1, ByteNumber = 26,  BitNumber = 5,   Description = "Silence and clear bells" }
         });
 
-        public static readonly PanelCommands RequestPanelLanguageCommand = new PanelCommands(CommandCodes.RequestPanelLanguageCommand, "Request panel language", CommandGroups.Settings, new List<CommandFormat>()
+        public static readonly PanelCommands RequestPanelLanguageCommand = new PanelCommands(CommandCodes.RequestPanelLanguage, "Request panel language", CommandGroups.Settings, new List<CommandFormat>()
         {
             new CommandFormat() { FormatNumber = 1, ByteNumber = 27,  BitNumber = 6,   Description = "Request panel language" }
         });
 
-        public static readonly PanelCommands SetCustomFunctionTextCommand = new PanelCommands(CommandCodes.SetCustomFunctionTextCommand, "Set custom function text", CommandGroups.Settings, new List<CommandFormat>()
+        public static readonly PanelCommands SetCustomFunctionTextCommand = new PanelCommands(CommandCodes.SetCustomFunctionText, "Set custom function text", CommandGroups.Settings, new List<CommandFormat>()
         {
             new CommandFormat() { FormatNumber = 1, ByteNumber = 27,  BitNumber = 7,   Description = "Set custom function text" }
         });
@@ -825,7 +825,7 @@ namespace Ixdalin.FeatureBits
         /// The format order does not follow the flag order: format 2 sits in byte 28, and format 3
         /// in byte 29.
         /// </summary>
-        public static readonly PanelCommands RequestCustomFunctionTextCommand = new PanelCommands(CommandCodes.RequestCustomFunctionTextCommand, "Request custom function text", CommandGroups.Settings, new List<CommandFormat>()
+        public static readonly PanelCommands RequestCustomFunctionTextCommand = new PanelCommands(CommandCodes.RequestCustomFunctionText, "Request custom function text", CommandGroups.Settings, new List<CommandFormat>()
         {
             new CommandFormat() { FormatNumber = 1, ByteNumber = 27,  BitNumber = 8,   Description = "Request custom function text" },
             new CommandFormat() { FormatNumber = 2, ByteNumber = 28,  BitNumber = 6,   Description = "Request custom function text CRCs with Granularity" },
