@@ -172,7 +172,7 @@ namespace Facade
         /// is kept. 5 * 1000 gives 5000, the value passed as the session manager's third argument.
         /// Exceptions are not wrapped here, unlike in the other overload.
         /// </summary>
-        public int InitializeSession(ref SdkProfile sdkConnectProfile)
+        public int InitializeSession(ref CppSdkProfile sdkConnectProfile)
         {
             var convertedSdkProfile = _mapper.Map<Ixdalin.Security.Sdk.Dtos.SdkProfile>(sdkConnectProfile);
             var sessionId = _sessionManager.InitializeSession(convertedSdkProfile, new NullSessionLogger(), 5 * 1000);

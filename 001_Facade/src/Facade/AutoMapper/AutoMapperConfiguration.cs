@@ -54,7 +54,7 @@ namespace Facade.AutoMapper
                 // holds; ProductId is cast straight from the int value.
                 cfg.CreateMap<CppSdkProfile, SdkProfile>()
                     .ForMember(target => target.ProductId, opt => opt.MapFrom(src => (ProductIds)src.ProductId))
-                    .ForMember(target => target.Mode2ConnectionUser, opt => opt.UseValue(Mode2ConnectionUsers.Installer));
+                    .ForMember(target => target.Mode2ConnectionUser, opt => opt.MapFrom(src => Mode2ConnectionUsers.Installer));
                 cfg.CreateMap<SessionConnectedEvent, CppEventSessionConnected>();
                 cfg.CreateMap<SessionClosedEvent, CppEventSessionClosed>();
                 cfg.CreateMap<IxdalinVersion, CppIxdalinVersion>();
@@ -117,7 +117,9 @@ namespace Facade.AutoMapper
                     .ForMember(target => target.AreaAuthorityLevels, opt => opt.Ignore());
                 cfg.CreateMap<CppPanelUserInfo, UpdatePanelUserCommand>()
                     .ForMember(target => target.AreaAuthorityLevels, opt => opt.Ignore());
-                cfg.CreateMap<CppPanelUserInfo, CppPanelUserInfo>();
+                // The pointer member is ignored by name: AutoMapper cannot map pointer types.
+                cfg.CreateMap<CppPanelUserInfo, CppPanelUserInfo>()
+                    .ForMember(nameof(CppPanelUserInfo.AreaAuthorityLevelsArray), opt => opt.Ignore());
                 // NumAuthorityLevels is ignored; the count must be set alongside the pointer array
                 // so the two always agree.
                 cfg.CreateMap<PanelUserInfoEvent, CppPanelUserInfo>()
