@@ -51,6 +51,25 @@ namespace Facade.Tests
             return client;
         }
 
+        /// <summary>
+        /// What the facade logs while the action runs.
+        /// </summary>
+        public static log4net.Core.LoggingEvent[] FacadeLog(Action action)
+        {
+            var memory = new log4net.Appender.MemoryAppender();
+            var repository = (log4net.Repository.Hierarchy.Hierarchy)log4net.LogManager.GetRepository(typeof(SessionManagerFacade).Assembly);
+            repository.Root.AddAppender(memory);
+            try
+            {
+                action();
+            }
+            finally
+            {
+                repository.Root.RemoveAppender(memory);
+            }
+            return memory.GetEvents();
+        }
+
         public void Dispose()
         {
             File.Delete(FilePath);

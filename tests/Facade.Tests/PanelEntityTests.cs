@@ -103,20 +103,10 @@ namespace Facade.Tests
             Assert.Equal(new[] { (1, "Master", (byte)1, (byte)0), (2, "Arm only", (byte)0, (byte)1) },
                 added.Select(l => (l.LevelNumber, l.Name, l.PasscodeArmAllAreas, l.AllOnDelay)));
 
-            var memory = new log4net.Appender.MemoryAppender();
-            var repository = (log4net.Repository.Hierarchy.Hierarchy)log4net.LogManager.GetRepository(typeof(SessionManagerFacade).Assembly);
-            repository.Root.AddAppender(memory);
-            try
-            {
-                client.Facade.RefreshAuthorityLevelsCommand(client.SessionId);
-            }
-            finally
-            {
-                repository.Root.RemoveAppender(memory);
-            }
+            var log = Panel.FacadeLog(() => client.Facade.RefreshAuthorityLevelsCommand(client.SessionId));
 
             Assert.Equal(new[] { 1, 2 }, client.All<CppAuthorityLevelChanged>("AuthorityLevelChanged").Select(c => c.AuthorityLevel.LevelNumber));
-            Assert.Contains(memory.GetEvents(), e => e.RenderedMessage == "Authority level 2 (Arm only) grants: AllOnDelay, PartOnDelay");
+            Assert.Contains(log, e => e.RenderedMessage == "Authority level 2 (Arm only) grants: AllOnDelay, PartOnDelay");
         }
 
         [Fact]

@@ -32,18 +32,7 @@ namespace Facade.Tests
             Assert.Contains("CppAreaAdded: 16" + Environment.NewLine, output.ToString());
             Assert.Contains("CppEventMonitors: 28" + Environment.NewLine, output.ToString());
 
-            var memory = new log4net.Appender.MemoryAppender();
-            var repository = (log4net.Repository.Hierarchy.Hierarchy)log4net.LogManager.GetRepository(typeof(SessionManagerFacade).Assembly);
-            repository.Root.AddAppender(memory);
-            try
-            {
-                facade.LogMeNow("native line");
-            }
-            finally
-            {
-                repository.Root.RemoveAppender(memory);
-            }
-            Assert.Contains(memory.GetEvents(), e => e.RenderedMessage == "LogMeNow: native line");
+            Assert.Contains(Panel.FacadeLog(() => facade.LogMeNow("native line")), e => e.RenderedMessage == "LogMeNow: native line");
         }
 
         [Fact]
@@ -85,7 +74,7 @@ namespace Facade.Tests
             Assert.Equal(("3.7", "300"), (connected.PanelFirmwareVersion.VersionNumber, connected.PanelFirmwareVersion.Revision));
             Assert.Equal((2, 3, 0), (connected.AutomationProtocolVersion.Major, connected.AutomationProtocolVersion.Minor, connected.AutomationProtocolVersion.Micro));
             var login = connected.PanelTimeAtLogin;
-            Assert.InRange(new DateTime(login.Year, login.Month, login.Day, login.Hour, login.Minute, 0), panelClock.AddMinutes(-2), panelClock);
+            Assert.InRange(new DateTime(login.Year, login.Month, login.Day, login.Hour, login.Minute, 0), panelClock.AddMinutes(-1), panelClock.AddMinutes(1));
             var features = Assert.Single(client.All<CppFeaturesEvent>("Features")).Features;
             Assert.Equal((2, 4, 2, 3, 2, 1), (features.NumberOfAreas, features.NumberOfPoints, features.NumberOfDoors, features.NumberOfOutputs,
                 features.NumberOfOnboardOutputs, features.NumberOfCameras));
