@@ -67,7 +67,7 @@ namespace Ixdalin.Security.Sdk
             Handle<SyncPanelTimeCommand>(CommandCodes.SetPanelDateTime, (s, panel, c) =>
             {
                 panel.ClockOffsetSeconds = 0;
-                Answer(new[] { new PanelTimeEvent { SessionId = s.Id, PanelTime = panel.Clock } });
+                Publish(new PanelTimeEvent { SessionId = s.Id, PanelTime = panel.Clock });
                 return true;
             });
             Handle<SendReportCommand>(CommandCodes.SendReport, (s, panel, c) =>
