@@ -100,7 +100,7 @@ static string Describe(object value, bool nested = false)
         return "[" + string.Join(", ", items.Cast<object>().Select(item => Describe(item, true))) + "]";
     }
     var members = value.GetType().GetMembers(BindingFlags.Public | BindingFlags.Instance)
-        .Where(m => m is FieldInfo f && !f.FieldType.IsPointer || m is PropertyInfo p && !p.PropertyType.IsPointer && m.Name != "EqualityContract")
+        .Where(m => m is FieldInfo f && !f.FieldType.IsPointer || m is PropertyInfo p && !p.PropertyType.IsPointer)
         .Select(m => $"{m.Name}={Describe(m is FieldInfo f ? f.GetValue(value) : ((PropertyInfo)m).GetValue(value), true)}");
     var text = string.Join(" ", members);
     return nested ? "{" + text + "}" : text;
