@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Runtime.InteropServices;
 using Facade.Structs;
 using HostExample;
 using Ixdalin.Security.Sdk.Enumerations;
@@ -32,6 +33,27 @@ namespace Facade.Tests
             client.Facade.SendDeletePanelUserCommand(id, 7);
             Assert.Equal(7, Assert.Single(client.All<CppPanelUserDeleted>("PanelUserDeleted")).UserNumber);
             Assert.Empty(client.All<CppOperationFailed>("OperationFailed"));
+        }
+
+        [Fact]
+        public void TheCardCredentialsOfAnAddedUserStayOutOfTheFacadeLog()
+        {
+            using var panel = new Panel();
+            var client = panel.Connect();
+            var info = new CppPanelUserInfo
+            {
+                SessionId = client.SessionId, UserNumber = 6, Name = "Carol", PinCode = "4321", UserGroup = 1, Rfid = 7301955, SiteCode = 4187, CardData = 9046213
+            };
+            var infoPtr = Marshal.AllocHGlobal(Marshal.SizeOf<CppPanelUserInfo>());
+            Marshal.StructureToPtr(info, infoPtr, false);
+
+            var log = Panel.FacadeLog(() => client.Facade.SendAddPanelUserCommand(infoPtr));
+            Marshal.DestroyStructure<CppPanelUserInfo>(infoPtr);
+            Marshal.FreeHGlobal(infoPtr);
+
+            Assert.Equal(9046213u, Assert.Single(client.All<NativeClient.UserInfo>("PanelUserInfo")).Info.CardData);
+            Assert.Contains(log, e => e.RenderedMessage.Contains("SendAddPanelUserCommand() SessionId"));
+            Assert.DoesNotContain(log, e => new[] { "7301955", "4187", "9046213" }.Any(e.RenderedMessage.Contains));
         }
 
         [Fact]

@@ -1546,13 +1546,13 @@ namespace Facade
                 // loop below, which copies them out of the native array.
                 var convertedPanelUser = _mapper.Map<AddPanelUserCommand>(cppPanelUserInfo);
 
-                // The PIN is masked in the log, but the name, card data, site code and RFID are
+                // The PIN, RFID, site code and card data are masked in the log; the name is
                 // written in plain text.
                 Log.Info($"FACADE:   SendAddPanelUserCommand() SessionId: {convertedPanelUser.SessionId}, UserNumber: {convertedPanelUser.UserNumber}; " 
                 + $" Name:{convertedPanelUser.Name} , PinCode: ***; UserGroup:{convertedPanelUser.UserGroup}"
-                + $" Languages:{convertedPanelUser.Languages}, RFIdSupervised:{convertedPanelUser.RfidSupervised}, RFID: {convertedPanelUser.Rfid}  "
-                + $" CardType: {convertedPanelUser.IdCardType}, Site: {convertedPanelUser.SiteCode}"
-                + $" Card: {convertedPanelUser.CardData}"
+                + $" Languages:{convertedPanelUser.Languages}, RFIdSupervised:{convertedPanelUser.RfidSupervised}, RFID: ***  "
+                + $" CardType: {convertedPanelUser.IdCardType}, Site: ***"
+                + $" Card: ***"
                 + $" Remote: {convertedPanelUser.UserBasedRemoteAccess}");
 
                 // NumAuthorityLevels is unsigned, so the comparison with i is done in long
@@ -1569,7 +1569,7 @@ namespace Facade
                     Log.Info($"FACADE:   SendUpdatePanelUserCommand()  AreaAuth Loop:  AreaNumber: {aal.AreaNumber};  AuthLevel: {aal.AuthorityLevel} ");
                 }
 
-            Log.Info($"CALL TO SESSIONMANAGER AddUser: {convertedPanelUser.UserNumber}; Site: {convertedPanelUser.SiteCode}; Card: {convertedPanelUser.CardData}");
+            Log.Info($"CALL TO SESSIONMANAGER AddUser: {convertedPanelUser.UserNumber}; Site: ***; Card: ***");
 
 
             // The mapped object is itself the command, so it is published as it is.
@@ -1618,8 +1618,8 @@ namespace Facade
 
                 Console.WriteLine("FACADE:   SendUpdatePanelUserCommand()  ENTER");
                 Console.WriteLine($"FACADE:   SendUpdatePanelUserCommand() UserNumber: {convertedPanelUser.UserNumber}; "
-                        + $" PinCode: ***; Site: {convertedPanelUser.SiteCode}"
-                       + $" Card: {convertedPanelUser.CardData}");
+                        + $" PinCode: ***; Site: ***"
+                       + $" Card: ***");
 
 
                 for (int i = 0; i < cppPanelUserInfo.NumAuthorityLevels; i++)
@@ -1633,7 +1633,7 @@ namespace Facade
                     Console.WriteLine($"FACADE:   SendUpdatePanelUserCommand()  AreaAuth Loop:  AreaNumber: {aal.AreaNumber};  AuthLevel: {aal.AuthorityLevel} ");
                 }
 
-                Console.WriteLine($"CALL TO SESSIONMANAGER UpdateUser: {convertedPanelUser.UserNumber}; Site: {convertedPanelUser.SiteCode}; Card: {convertedPanelUser.CardData}");
+                Console.WriteLine($"CALL TO SESSIONMANAGER UpdateUser: {convertedPanelUser.UserNumber}; Site: ***; Card: ***");
                 _sessionManager.MessageBus.Publish(convertedPanelUser);
             }
             catch (Exception e)
@@ -1731,10 +1731,10 @@ namespace Facade
                         var cppPanelUserInfo = _mapper.Map<CppPanelUserInfo>(y);
 
                         Console.WriteLine($"SessionId: {cppPanelUserInfo.SessionId} "
-                                          + $"User Group: {cppPanelUserInfo.UserGroup}, CardData: {cppPanelUserInfo.CardData} "
+                                          + $"User Group: {cppPanelUserInfo.UserGroup}, CardData: *** "
                                           + $"Card Type: {cppPanelUserInfo.IdCardType}, UserName: {cppPanelUserInfo.Name} "
-                                          + $"Pincode: ***, Rfid: {cppPanelUserInfo.Rfid} "
-                                          + $"RfidSupervised: {cppPanelUserInfo.RfidSupervised}, SiteCode: {cppPanelUserInfo.SiteCode} "
+                                          + $"Pincode: ***, Rfid: *** "
+                                          + $"RfidSupervised: {cppPanelUserInfo.RfidSupervised}, SiteCode: *** "
                                           + $"RemoteAccess: {cppPanelUserInfo.UserBasedRemoteAccess}, SessionId: {cppPanelUserInfo.SessionId} "
                                           + $"Language: {cppPanelUserInfo.Languages}, User#: {cppPanelUserInfo.UserNumber}");
 

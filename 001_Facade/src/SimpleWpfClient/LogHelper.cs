@@ -126,7 +126,7 @@ namespace SimpleWpfClient
                 {
                     Level = Level.Info,
                     LoggerName = _loggerName,
-                    Message = $"{DateTime.Now:yy-MM-dd hh:mm:ss,fff} {description}"
+                    Message = $"{DateTime.Now:yy-MM-dd HH:mm:ss,fff} {description}"
                 }));
             }
             if (ShowDecodedMessages)
@@ -149,7 +149,7 @@ namespace SimpleWpfClient
                 {
                     Level = Level.Info,
                     LoggerName = _loggerName,
-                    Message = $"{DateTime.Now:yy-MM-dd hh:mm:ss,fff} {description}"
+                    Message = $"{DateTime.Now:yy-MM-dd HH:mm:ss,fff} {description}"
                 }));
             }
             if (ShowDecodedMessages)
