@@ -51,19 +51,28 @@ namespace Facade
 
         #region-- ËŃË÷˝áąű --
         /// <summary>
-        /// Any failure surfaces as a plain Exception carrying only the original message.
+        /// Any failure surfaces as a plain Exception carrying only the original message. The
+        /// transaction is closed either way.
         /// </summary>
         public DataTable GetSearchResult(string userId, string content)
         {
+            AutoDA.DATran DATran = null;
             try
             {
-                AutoDA.DATran DATran = DATranFactory.Create(this.instanceName);
+                DATran = DATranFactory.Create(this.instanceName);
                 bizDemo = new BizDemo(DATran);
                 return bizDemo.GetSearchResult(userId, content);
             }
             catch (Exception ex)
             {
                 throw new Exception(ex.Message);
+            }
+            finally
+            {
+                if (DATran != null)
+                {
+                    DATran.Close();
+                }
             }
         }
         #endregion

@@ -13,8 +13,8 @@ using Zallaro.Flower.Permission.Pattern;
 namespace Zallaro.Flower.Facade
 {
 	/// <summary>
-	/// Data access for approval lists. Approve_List and GetContinueApproveList cache their first
-	/// result on this instance, so use one instance per query.
+	/// Data access for approval lists. Approve_List and GetContinueApproveList query again on
+	/// every call and keep the last result on this instance.
 	/// </summary>
 	public class ApproveFacade
 	{				
@@ -50,14 +50,14 @@ namespace Zallaro.Flower.Facade
 		#region Method
 
 		/// <summary>
-		/// Runs the paged pending-approval query once per instance. Later calls return the cached
-		/// DataSet and ignore their arguments.
+		/// Runs the paged pending-approval query with this call's arguments.
 		/// </summary>
 		public DataSet Approve_List(string p_strEmp_ID, int p_intPage, int p_CountOfPage, out int p_intTotalCount, string p_strApplicantDept, string p_strApplicant, string p_strFormKind, string p_strFormNo, string p_strApplyDateFrom, string p_strApplyDateTo, string p_strAgentApprove, string p_strSortField, string p_strFirstSort, string p_strLanguageType)
 		{
-			// The count is reset first, so a call that hits the cache reports 0 even though rows
-			// are returned.
 			p_intTotalCount = 0;
+			// The previous call's rows are dropped, so the rows and the total count belong to
+			// this call's arguments.
+			m_datasetApproveList = null;
 			if (m_datasetApproveList == null)
 			{
 				Connection _dbConnection = new Connection(DatabaseType.MSSql);
@@ -250,11 +250,12 @@ namespace Zallaro.Flower.Facade
 		}
 
 		/// <summary>
-		/// The queue for continuous approval. Like Approve_List, it queries once per instance and
-		/// returns the cached set on later calls whatever the filters.
+		/// The queue for continuous approval. Like Approve_List, it queries again with the
+		/// filters of each call.
 		/// </summary>
 		public DataSet GetContinueApproveList(string p_strEmp_ID,string p_strApplicantDept,string p_strFormKind,string p_strApplyDateFrom,string p_strApplyDateTo,string p_strAgentFlag,string p_strApplicant,string p_strFormNo)
 		{
+			m_dsContinueApproveList=null;
 			if(m_dsContinueApproveList==null)
 			{
 				Connection _dbConnection = new Connection( DatabaseType.MSSql );
@@ -452,6 +453,7 @@ namespace Zallaro.Flower.Facade
             string CssPath = AppPath + "\\Css\\ApproveList.css";		
             StreamReader sr =  new StreamReader(CssPath);
             string sCss = sr.ReadToEnd();
+            sr.Close();
             sCss  = "<style>" + sCss + "</style>";
             info = sCss  + info;
 		
@@ -500,14 +502,12 @@ namespace Zallaro.Flower.Facade
 										string queryFormNo, string queryApplyDateFrom,
 										string queryApplyDateTo, string agentFlag, string xmlApproveFile)
 		{
-			// The queue is written as plain XML here. Later readers load it in DiffGram mode
-			// against ContinueApprove.xsd.
+			// The queue is written as a DiffGram, the mode in which later readers load it against
+			// ContinueApprove.xsd.
 			DataSet ds = new DataSet("ContinueApproveList");
 
-			// The queue comes from the per-instance cache when this instance has already loaded
-			// it.
 			ds = GetContinueApproveList(empID,queryApplicantDept,queryFormKind,queryApplyDateFrom,queryApplyDateTo,agentFlag,queryApplicant,queryFormNo);
-			ds.WriteXml(xmlApproveFile);
+			ds.WriteXml(xmlApproveFile, XmlWriteMode.DiffGram);
 
 			ds.Dispose();
 			ds = null;
@@ -651,7 +651,8 @@ namespace Zallaro.Flower.Facade
 			if ((ds != null)&&(ds.Tables.Count > 0))
 			{
 				//如果檔案中剩一筆，表達預備做最後的一件簽核送單，回傳true
-				if(ds.Tables[0].Rows.Count==1)
+				// An empty queue is the last work as well: nothing is left to step to.
+				if(ds.Tables[0].Rows.Count<=1)
 				{
 					retVal=true;
 				}
@@ -778,8 +779,8 @@ namespace Zallaro.Flower.Facade
 		}
 
 		/// <summary>
-		/// Maps each form phase ID to its approver add position. When a phase repeats, the first
-		/// row wins.
+		/// Maps each form phase ID, as a string, to its approver add position. When a phase
+		/// repeats, the first row wins.
 		/// </summary>
 		public Hashtable GetApproverAddPosition(string p_strFormKind)
 		{
@@ -799,7 +800,7 @@ namespace Zallaro.Flower.Facade
 				{
 					if ( ! htResult.Contains( row["FORM_PHASE_ID"].ToString() ) )
 					{
-						htResult.Add( row["FORM_PHASE_ID"], row["APPROVER_ADD_POSITION"] );
+						htResult.Add( row["FORM_PHASE_ID"].ToString(), row["APPROVER_ADD_POSITION"] );
 					}
 				}
 			}

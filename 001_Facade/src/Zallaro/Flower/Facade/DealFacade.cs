@@ -45,9 +45,9 @@ namespace Zallaro.Flower.Facade
             string p_strApplyDateFrom, string p_strApplyDateTo, string p_strLanguageType)
         {
             p_intTotalCount = 0;
-            // Cached per instance: once the list is loaded, later calls return the same DataSet
-            // whatever the employee, page or filters, and p_intTotalCount stays 0 because the
-            // query is skipped.
+            // The previous call's rows are dropped, so each call queries with its own employee,
+            // page and filters and reads back its own total count.
+            m_datasetApproveList = null;
             if(m_datasetApproveList == null)
             {
                 Connection objConnection = new Connection(DatabaseType.SqlServer);
@@ -113,23 +113,22 @@ namespace Zallaro.Flower.Facade
                 parameters[10].Value = p_strLanguageType;
 
                 m_datasetApproveList = objConnection.ExecuteStoreProcedure(SP_APPROVELIST,parameters);
-                // The unboxing cast throws if the procedure leaves the output as DBNull, and in
-                // that case the DataSet has already been cached.
+                // The unboxing cast throws if the procedure leaves the output as DBNull.
                 p_intTotalCount = (int)parameters[3].Value;
             }
             return m_datasetApproveList;
         }
 		/// <summary>
 		/// Same shape and parameters as Deal_List, but against the closed-list procedure and with
-		/// its own cache field.
+		/// its own field.
 		/// </summary>
 		public System.Data.DataSet CloseList(string p_strEmp_ID, int p_intPage, int p_CountOfPage, out int p_intTotalCount, 
             string p_strApplicantDept, string p_strApplicant, string p_strFormKind, string p_strFormNo,
             string p_strApplyDateFrom, string p_strApplyDateTo, string p_strLanguageType)
 		{
 			p_intTotalCount = 0;
-			// Cached per instance like the approve list; a second call with other arguments
-			// returns the first result with a total count of 0.
+			// Queried again on every call, like the approve list.
+			m_datasetCloseList = null;
 			if(m_datasetCloseList == null)
 			{
 				Connection objConnection = new Connection(DatabaseType.SqlServer);
@@ -196,14 +195,14 @@ namespace Zallaro.Flower.Facade
 		}
 		/// <summary>
 		/// Returns report rows for a form kind, date range and status; p_strIsNoShow carries the
-		/// procedure's one-character output flag.
+		/// procedure's one-character output flag, "" when it is NULL. A failure is rethrown.
 		/// </summary>
 		public System.Data.DataSet FormInfoList(string p_strFormKind,string p_strApplyDateFrom,string p_strApplyDateTo,string p_strFormStatus,out string p_strIsNoShow)
 		{
 			p_strIsNoShow = "";
 			Connection objConnection = new Connection(DatabaseType.SqlServer);
-			// Only the first call queries; after that the cached rows are returned and
-			// p_strIsNoShow stays empty.
+			// Every call queries, so the rows and p_strIsNoShow belong to this call's arguments.
+			m_datasetFormInfo = null;
 			if(m_datasetFormInfo == null)
 			{
 				SqlParameter[] parameters = new SqlParameter[5];
@@ -243,12 +242,13 @@ namespace Zallaro.Flower.Facade
 				try
 				{
 					m_datasetFormInfo = objConnection.ExecuteStoreProcedure(SP_FORMINFO,parameters);
-					p_strIsNoShow = (string)parameters[4].Value;
+					p_strIsNoShow = Convert.ToString(parameters[4].Value);
 				}
 				catch
 				{
 					m_datasetFormInfo = null;
 					p_strIsNoShow = "";
+					throw;
 				}
 			}
 			return m_datasetFormInfo;
@@ -257,8 +257,9 @@ namespace Zallaro.Flower.Facade
         public DataSet GetFormKindList(string p_Emp_ID, string p_Language_Type)
         {
             Connection objConnection = new Connection(DatabaseType.SqlServer);
-            // The form-kind list is cached on the first call, so a later call for another employee
-            // or language returns the first result.
+            // The form-kind list is queried again on every call, for this call's employee and
+            // language.
+            m_datasetFormKind = null;
             if (m_datasetFormKind == null)
             {
                 SqlParameter[] parameters = new SqlParameter[2];
@@ -282,8 +283,8 @@ namespace Zallaro.Flower.Facade
 		public DataSet GetFormFieldList(string p_Form_Kind)
 		{
 			Connection objConnection = new Connection(DatabaseType.SqlServer);
-			// Cached without regard to p_Form_Kind; asking for a second form kind on the same
-			// instance returns the first kind's fields.
+			// Queried again on every call, so a second form kind gets its own fields.
+			m_datasetFormFieldDesc = null;
 			if(m_datasetFormFieldDesc == null)
 			{
 				SqlParameter[] parameters = new SqlParameter[1];
@@ -301,8 +302,8 @@ namespace Zallaro.Flower.Facade
 		public DataSet GetFormFieldInfo(string p_Form_Kind)
 		{
 			Connection objConnection = new Connection(DatabaseType.SqlServer);
-			// Same first-call caching as GetFormFieldList, in a separate field, so the two lists
-			// can come from different form kinds only if fetched first for those kinds.
+			// Queried again on every call, like GetFormFieldList, in a separate field.
+			m_datasetFormFieldInfo = null;
 			if(m_datasetFormFieldInfo == null)
 			{
 				SqlParameter[] parameters = new SqlParameter[1];
@@ -319,8 +320,7 @@ namespace Zallaro.Flower.Facade
 		}
 		
 		/// <summary>
-		/// Writes straight through with no cache; a cached field list on this instance is not
-		/// refreshed afterwards.
+		/// Writes straight through; the next field list call on this instance reads the change.
 		/// </summary>
 		public void UpdateField(string p_FormKind, string p_FieldName, int p_FieldOrder)
 		{
@@ -528,8 +528,9 @@ namespace Zallaro.Flower.Facade
         public DataSet GetContinueDealList(string p_strEmp_ID, string p_strApplicantDept, string p_strFormKind, string p_strApplyDateFrom,
            string p_strApplyDateTo, string p_strApplicant, string p_strFormNo)
         {
-            // Cached per instance like the other lists; a second call with other filters returns
-            // the first result.
+            // Queried again on every call like the other lists, so a second call with other
+            // filters gets its own result.
+            m_dsContinueDealList = null;
             if (m_dsContinueDealList == null)
             {
                 Connection objConnection = new Connection(DatabaseType.SqlServer);
@@ -718,8 +719,8 @@ namespace Zallaro.Flower.Facade
                 return true;
             }
 
-            // An empty table gives false here, since only a count of exactly one counts as last.
-            if (dsDealList != null && dsDealList.Tables.Count > 0 && dsDealList.Tables[0].Rows.Count == 1)
+            // One row left, or none, is the last work.
+            if (dsDealList != null && dsDealList.Tables.Count > 0 && dsDealList.Tables[0].Rows.Count <= 1)
             {
                 return true;
             }

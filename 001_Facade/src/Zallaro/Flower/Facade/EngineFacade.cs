@@ -58,8 +58,8 @@ namespace Zallaro.Flower.Facade
         /// Apply a new form, in which process should be made by the applier.
         /// </summary>
         /// <param name="p_strFormKind">Form type.</param>
-        /// <param name="p_strApplyer">Applier of form, who must have the permission to apply the form of the type.</param>
-        /// <param name="p_strFiller">Filler of form, who fill the form on behalf of the applier when the applier is off work.</param>
+        /// <param name="p_strApplyer">Applier of form, who is named as applier in the form header.</param>
+        /// <param name="p_strFiller">Filler of form, who fill the form on behalf of the applier when the applier is off work. The filler (the applier when none is given) creates the form, and must have the permission to apply the form of the type.</param>
         /// <param name="p_formPriority">Priority of the form.</param>
         /// <returns>The form No. when form is successfully created, otherwise a negative value.</returns>
         public int ApplyForms(string p_strFormKind, string p_strApplyer, string p_strFiller, FormPriority p_formPriority)
@@ -76,25 +76,33 @@ namespace Zallaro.Flower.Facade
             }
             if (p_strFiller == null || p_strFiller == "")
             {
-                // An empty filler falls back to the applier, so SendForm below always receives a
-                // non-empty actor.
+                // An empty filler falls back to the applier, so CreateNewForm below always
+                // receives a non-empty filler.
                 p_strFiller = p_strApplyer;
             }
-            // This may return -1 (bad input or error) or -2 (no apply permission); the send and
-            // activate steps below still run with that number.
-            int intNewFormNo = this.CreateNewForm(p_strFormKind, p_strApplyer);
+            // The form is created by its filler, and the header saved by SendForm names the
+            // applier. This may return -1 (bad input or error) or -2 (no apply permission),
+            // which is returned at once.
+            int intNewFormNo = this.CreateNewForm(p_strFormKind, p_strFiller);
+            if (intNewFormNo < 0)
+            {
+                return intNewFormNo;
+            }
 
-            // Send and activate share one try block, so if sending throws, activation is skipped
-            // and the form stays created but not sent.
+            // Send and activate share one try block. Activation runs only after a successful
+            // send, and a send or activation that fails makes the result -1.
             try
             {
-                this.SendForm(p_strFormKind, intNewFormNo, p_strFiller, p_formPriority);
-                this.ActiveForm(p_strFormKind, intNewFormNo);
+                if (!this.SendForm(p_strFormKind, intNewFormNo, p_strApplyer, p_formPriority)
+                    || !this.ActiveForm(p_strFormKind, intNewFormNo))
+                {
+                    intNewFormNo = -1;
+                }
             }
             catch (Exception exc)
             {
-                // Failures are only logged; the caller still gets the new form number and cannot
-                // tell that sending or activation failed.
+                // Failures are logged and the caller gets -1.
+                intNewFormNo = -1;
                 string strErrorInfor = Log.GetHeaderString();
                 strErrorInfor += "\n<ErrorInfor>" + exc.ToString() + "\n</ErrorInfor>";
                 WebErrorLogEntry weLogEntry = new WebErrorLogEntry();
@@ -105,8 +113,7 @@ namespace Zallaro.Flower.Facade
                 ZallaRo.FlowER.Logging.Logger.Write(weLogEntry);
 
             }
-            // A positive value only proves the form row was created, not that it was sent or
-            // activated.
+            // A positive value means the form was created, sent and activated.
             return intNewFormNo;
         }
 
@@ -908,8 +915,7 @@ namespace Zallaro.Flower.Facade
         public bool Transfer(string p_strFormApproveId, string p_strActor
             , string p_strApprover, string p_strReason)
         {
-            this.Transfer(p_strFormApproveId, p_strActor, p_strApprover, "", p_strReason);
-            return true;
+            return this.Transfer(p_strFormApproveId, p_strActor, p_strApprover, "", p_strReason);
         }
 
         public bool Transfer(string p_strFormApproveId, string p_strActor
@@ -1643,8 +1649,9 @@ namespace Zallaro.Flower.Facade
                 weLogEntry.Level = "Error";
                 weLogEntry.Message = exc.ToString();
                 ZallaRo.FlowER.Logging.Logger.Write(weLogEntry);
+                // The failure is logged, and the form approve is not confirmed.
+                return false;
             }
-            // If the call failed, Value is null and ToString throws out of this method.
             string strResult = spParam[4].Value.ToString();
             if (strResult == "1")
             {
@@ -1687,8 +1694,9 @@ namespace Zallaro.Flower.Facade
                 weLogEntry.Level = "Error";
                 weLogEntry.Message = exc.ToString();
                 ZallaRo.FlowER.Logging.Logger.Write(weLogEntry);
+                // The failure is logged, and the form is not taken as approved directly.
+                return false;
             }
-            // The int cast throws if the procedure failed and Value was never set.
             int intResult = (int)spParam[2].Value;
             if (intResult == 1)
             {

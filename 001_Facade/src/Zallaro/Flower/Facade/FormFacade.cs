@@ -237,9 +237,13 @@ namespace Zallaro.Flower.Facade
                 l_strEmpID = l_strEmpID + "CallPhaseID='" + p_strCallPhaseID + "' ";
                 l_strEmpID = l_strEmpID + "CalledPhaseID='" + p_strCalledPhaseID + "'";
 
-                // This closes the last group opened in the loop. The whole list is then wrapped in
-                // a ButtonMenu element whose attributes carry the menu name, form and phase ids.
-                l_buttons = l_buttons + "</ButtonGroup>";
+                // This closes the last group opened in the loop, if one was opened. The whole list
+                // is then wrapped in a ButtonMenu element whose attributes carry the menu name,
+                // form and phase ids.
+                if (l_strPreGrp != "")
+                {
+                    l_buttons = l_buttons + "</ButtonGroup>";
+                }
                 l_buttons = "<ButtonMenu " + l_strEmpID + ">" + l_buttons + "</ButtonMenu>";
                 l_myreader.Close();
                 l_myreader = null;
@@ -298,6 +302,7 @@ namespace Zallaro.Flower.Facade
 		/// </summary>
 		public static string GetFormContacterString(string p_strFunctionName,string p_strFormKind)
 		{
+			SqlDataReader l_dr=null;
 			try
 			{
 				bool l_blnInfoExist=false;
@@ -306,7 +311,7 @@ namespace Zallaro.Flower.Facade
 				// The output format holds placeholders written as [COLUMN_NAME]. Each one is
 				// replaced by the trimmed value of the column with that name.
 				string l_strContactOutputFormat=new ConfigEntryManager().MiscEntry.SystemAdmOutputFormat;
-				SqlDataReader l_dr=FormFacade.GetFormContacter(p_strFunctionName,p_strFormKind);
+				l_dr=FormFacade.GetFormContacter(p_strFunctionName,p_strFormKind);
 				if(l_dr.HasRows)
 				{
 					while(l_dr.Read())
@@ -341,6 +346,11 @@ namespace Zallaro.Flower.Facade
 				// string, not an exception.
 				return "";
 			}
+			finally
+			{
+				// The reader is closed whether rows came back or not.
+				if(l_dr!=null) l_dr.Close();
+			}
 		}
 
 		public DataSet ShowFormDealer(string p_strFormKind)
@@ -365,11 +375,18 @@ namespace Zallaro.Flower.Facade
 				+"WHERE FORM_APPROVE_ID='"+l_strApproveID
 				+"' AND APP_VALUE='R'",ReturnValueType.DataReader);
 			// Only the first matching row with APP_VALUE 'R' is read. With no match the result is
-			// an empty string.
-			if(l_objReader.Read())
-				return TableFields.GetStringValue(l_objReader["APP_CONTENT"],string.Empty);
-			else
-				return string.Empty;
+			// an empty string. The reader is closed either way.
+			try
+			{
+				if(l_objReader.Read())
+					return TableFields.GetStringValue(l_objReader["APP_CONTENT"],string.Empty);
+				else
+					return string.Empty;
+			}
+			finally
+			{
+				l_objReader.Close();
+			}
 		}
 
 		public string GetFormName(string p_strFormKind)
@@ -539,7 +556,7 @@ namespace Zallaro.Flower.Facade
             // holds at most 50 characters.
             if (l_objConnection.ExecuteStoreProcedureNonQuery(SP_GETFORMSTATUS, arParams))
             {
-                if (arParams[3].Value == null) { return ""; }
+                if (arParams[3].Value == null || arParams[3].Value == DBNull.Value) { return ""; }
                 return (string)arParams[3].Value;
             }
             else
@@ -565,7 +582,7 @@ namespace Zallaro.Flower.Facade
             // 30 characters.
             if (l_objConnection.ExecuteStoreProcedureNonQuery(SP_GETFORMFILLER, arParams))
             {
-                if (arParams[2].Value == null) { return ""; }
+                if (arParams[2].Value == null || arParams[2].Value == DBNull.Value) { return ""; }
                 return (string)arParams[2].Value;
             }
             else
@@ -639,7 +656,7 @@ namespace Zallaro.Flower.Facade
                 // kinds count too. Only kinds ending in ".FORM." plus digits count; a kind like
                 // "X.FORM.7A" is skipped. Example: rows "ABC.FORM.3" and "abc.form.12" give a
                 // highest number of 12, so the result is prefix + ".FORM.13".
-                string pattern = @".FORM.\d+$";
+                string pattern = @"\.FORM\.\d+$";
                 foreach (DataRow dr in ds.Tables[0].Rows)
                 {
                     string l_strSourceString = dr["FORM_KIND"].ToString().Trim().ToUpper();

@@ -187,8 +187,8 @@ namespace Zallaro.Flower.Facade
 			try
 			{
 				ApproveFacade appFacade = new ApproveFacade();
-				// Forwards to ApproveFacade with SerialSort.Asc as the sort argument.
-				return appFacade.GenerateApprovelistScript(p_strFormKind, p_intFormNo, SerialSort.Asc, p_strLogonRegion);
+				// Forwards to ApproveFacade with the caller's sort order.
+				return appFacade.GenerateApprovelistScript(p_strFormKind, p_intFormNo, p_enumSerialSort, p_strLogonRegion);
 			}
 			catch(Exception ex)
 			{

@@ -150,11 +150,11 @@ namespace Zallaro.Flower.Facade
 			{
 				foreach (DataRow dr in formphases.Tables[0].Rows)
 				{
-					// The phase id is checked as a string, so a repeated phase keeps the position
-					// from its first row.
+					// The phase id is checked and stored as a string, so a repeated phase keeps
+					// the position from its first row.
 					if (!retval.Contains (dr["FORM_PHASE_ID"].ToString() ))
 					{
-						retval.Add(dr["FORM_PHASE_ID"], dr["APPLICANT_ADD_POSITION"]);
+						retval.Add(dr["FORM_PHASE_ID"].ToString(), dr["APPLICANT_ADD_POSITION"]);
 					}
 				}
 			}

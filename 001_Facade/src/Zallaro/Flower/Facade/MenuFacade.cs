@@ -7,6 +7,7 @@ using System.Data.SqlClient;
 using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.IO;
+using System.Security;
 using Zallaro.Flower.Common.Database;
 
 namespace Zallaro.Flower.Facade
@@ -123,6 +124,11 @@ namespace Zallaro.Flower.Facade
                     xslFile = "ParticipantMenu.xsl";
                     break;
             }
+            // A menu type without a stylesheet, such as SystemReport, gives an empty menu.
+            if (xslFile == "")
+            {
+                return string.Empty;
+            }
 
             // The stylesheet is read from the XSL folder under the application base directory, not
             // from a path relative to the current request.
@@ -219,14 +225,14 @@ namespace Zallaro.Flower.Facade
                 string menuShowName = row["MENU_DISPLAY_NAME"].ToString().Trim();
                 string linkUrl = row["URL"].ToString().Trim();
                 // The LinkFile attribute is written only for rows with a non-blank URL, so the
-                // stylesheet can tell group headings from links.
+                // stylesheet can tell group headings from links. Attribute values are XML-escaped.
                 if (linkUrl == "")
                 {
-                    sb.AppendFormat("<MenuItem Name=\"{0}\" Label=\"{1}\">", menuName, menuShowName.Replace("'", "&apos;"));
+                    sb.AppendFormat("<MenuItem Name=\"{0}\" Label=\"{1}\">", SecurityElement.Escape(menuName), SecurityElement.Escape(menuShowName));
                 }
                 else
                 {
-                    sb.AppendFormat("<MenuItem Name=\"{0}\" Label=\"{1}\" LinkFile=\"{2}\">", menuName, menuShowName.Replace("'", "&apos;"), linkUrl);
+                    sb.AppendFormat("<MenuItem Name=\"{0}\" Label=\"{1}\" LinkFile=\"{2}\">", SecurityElement.Escape(menuName), SecurityElement.Escape(menuShowName), SecurityElement.Escape(linkUrl));
                 }
                 // This opening MenuItem is left open here. GetChildMenu always appends the
                 // matching closing tag, whether or not there are children, so the two calls must
@@ -263,11 +269,11 @@ namespace Zallaro.Flower.Facade
                 string linkUrl = row["URL"].ToString().Trim();
                 if (linkUrl == "")
                 {
-                    menuBuilder.AppendFormat("<MenuItem Name=\"{0}\" Label=\"{1}\">", menuName, menuShowName.Replace("'", "&apos;"));
+                    menuBuilder.AppendFormat("<MenuItem Name=\"{0}\" Label=\"{1}\">", SecurityElement.Escape(menuName), SecurityElement.Escape(menuShowName));
                 }
                 else
                 {
-                    menuBuilder.AppendFormat("<MenuItem Name=\"{0}\" Label=\"{1}\" LinkFile=\"{2}\">", menuName, menuShowName.Replace("'", "&apos;"), linkUrl);
+                    menuBuilder.AppendFormat("<MenuItem Name=\"{0}\" Label=\"{1}\" LinkFile=\"{2}\">", SecurityElement.Escape(menuName), SecurityElement.Escape(menuShowName), SecurityElement.Escape(linkUrl));
                 }
                 // Recursion nests each child's subtree inside its own element before the next
                 // sibling is written.

@@ -28,17 +28,18 @@ namespace Zallaro.Flower.Facade
         }
 
         /// <summary>
-        /// Quotes in the message are escaped so it can sit inside a double-quoted script string.
+        /// The message is JavaScript-string encoded so it can sit inside a double-quoted script
+        /// string.
         /// </summary>
         public string RaiseClientMessage(string loginName, string regionCode, LoginNameStatus loginNameStatus)
         {
             if (loginNameStatus == LoginNameStatus.Original)
 			{
-				return string.Format(CommonResource.GetValue(regionCode, 10000), loginName).Replace("\"","\\\"");
+				return HttpUtility.JavaScriptStringEncode(string.Format(CommonResource.GetValue(regionCode, 10000), loginName));
 			}
 			else
 			{
-                return string.Format(CommonResource.GetValue(regionCode, 2278), loginName).Replace("\"", "\\\"");
+                return HttpUtility.JavaScriptStringEncode(string.Format(CommonResource.GetValue(regionCode, 2278), loginName));
 			}
         }
 
@@ -122,9 +123,9 @@ namespace Zallaro.Flower.Facade
             {
                 if (pair.Length == 0) continue;
                 string[] loginNameAndEmpID = pair.Split(';');
-                // The duplicate check uses the untrimmed name but the key is stored trimmed, so "
-                // x" can reach Add after "x" exists and throw.
-                if (loginNameAndEmpID.Length == 2 && !m_container.Contains(loginNameAndEmpID[0]))
+                // The duplicate check and the key both use the trimmed name, so " x" after "x" is
+                // skipped.
+                if (loginNameAndEmpID.Length == 2 && !m_container.Contains(loginNameAndEmpID[0].Trim()))
                 {
                     m_container.Add(loginNameAndEmpID[0].Trim(), loginNameAndEmpID[1]);
                 }

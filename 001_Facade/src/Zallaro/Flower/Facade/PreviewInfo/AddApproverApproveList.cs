@@ -23,13 +23,18 @@ namespace Zallaro.Flower.Facade.PreviewInfo
 
 		/// <summary>
 		/// The DataSet is read from session under "AddApprover" + form kind + form number, for
-		/// example "AddApprover" + "LV" + 12 gives "AddApproverLV12". It is null when that key was
-		/// never stored. The sortType argument is ignored; the order is fixed.
+		/// example "AddApprover" + "LV" + 12 gives "AddApproverLV12". When that key was never
+		/// stored, null is returned and the list is empty. The sortType argument is ignored; the
+		/// order is fixed.
 		/// </summary>
 		public override DataSet GetApproveList(string formKind, int formNo, SerialSort sortType)
 		{
 			string sessionKey = "AddApprover" + formKind + formNo;
 			DataSet dsApprove = HttpContext.Current.Session[sessionKey] as DataSet;
+			if (dsApprove == null)
+			{
+				return null;
+			}
 
 			foreach(DataRow row in dsApprove.Tables[0].Rows)
 			{

@@ -54,10 +54,16 @@ namespace Zallaro.Flower.Facade.PreviewInfo
 			{
 				string path = System.AppDomain.CurrentDomain.BaseDirectory;
 				string fileName = path + "xsl\\ApproveElement.xsl";
+				// The null test is made again inside the lock, and the field is set only once the
+				// transform is loaded, so no thread sees it half loaded.
 				lock(typeof(ApproveElement))
 				{
-					ms_XslTransfer = new XslTransform();
-					ms_XslTransfer.Load( fileName );
+					if( ms_XslTransfer == null)
+					{
+						XslTransform transfer = new XslTransform();
+						transfer.Load( fileName );
+						ms_XslTransfer = transfer;
+					}
 				}
 			}
 			return ms_XslTransfer;

@@ -77,18 +77,20 @@ namespace Zallaro.Flower.Facade.PreviewInfo
 
 		public virtual XslTransform GetTransfer()
 		{
-			// The null test is made outside the lock, so two threads can both create and load the
-			// transform; the last one assigned stays in the field.
+			// The null test is made again inside the lock, and the field is set only once the
+			// transform is loaded, so one thread builds it and no thread sees it half loaded.
 			if( ms_XslTransfer == null)
 			{
 				string path = System.AppDomain.CurrentDomain.BaseDirectory;
 				string fileName = path + "xsl/ApproveList.xsl";
 				lock(typeof(ApproveList))
 				{
-					ms_XslTransfer = new XslTransform();
-					
-					ms_XslTransfer.Load( fileName );
-			
+					if( ms_XslTransfer == null)
+					{
+						XslTransform transfer = new XslTransform();
+						transfer.Load( fileName );
+						ms_XslTransfer = transfer;
+					}
 				}
 			}
 			return ms_XslTransfer;
@@ -187,20 +189,18 @@ namespace Zallaro.Flower.Facade.PreviewInfo
             #region  writeErrorlog for approve list xml error
 
             // Diagnostic switch: "*" logs the XML for every form kind, and any other value logs it
-            // only for that form kind, ignoring case. This appends a timestamp line to the
-            // returned XML itself, outside the root element.
+            // only for that form kind, ignoring case. The log entry gets a timestamp line; the
+            // returned XML is left as it is.
             string strApproveListLog = System.Configuration.ConfigurationSettings.AppSettings["ApproveListLog"];
             if (strApproveListLog != null)
             {
                 if (strApproveListLog == "*" || formKind.ToLower() == strApproveListLog.ToLower())
                 {
-                    strXML.Append("\n");
-                    strXML.Append("Time:" + System.DateTime.Now.ToString("g"));
                     WebErrorLogEntry Entry = new WebErrorLogEntry();
                     Entry.Category = "Web_Error";
                     Entry.Module = "Approve";
                     Entry.Level = "Error";
-                    Entry.Message = "ApproveListLog:" + strXML.ToString();
+                    Entry.Message = "ApproveListLog:" + strXML.ToString() + "\n" + "Time:" + System.DateTime.Now.ToString("g");
                     Logger.Write(Entry);
                 }
             }
