@@ -137,6 +137,15 @@ namespace HostExample
         /// </summary>
         public void SendUser(bool update, int userNumber, string name, string pinCode, int userGroup, params (int Area, int Level)[] levels)
         {
+            SendUser(update, new CppPanelUserInfo { UserNumber = userNumber, Name = name, PinCode = pinCode, UserGroup = userGroup }, levels);
+        }
+
+        /// <summary>
+        /// The same for a user whose fields are given whole; the session id, the array and its count
+        /// are filled in here.
+        /// </summary>
+        public void SendUser(bool update, CppPanelUserInfo info, params (int Area, int Level)[] levels)
+        {
             var levelsPtr = (CppAreaAuthorityLevel*)Marshal.AllocHGlobal(Math.Max(1, levels.Length) * sizeof(CppAreaAuthorityLevel));
             var infoPtr = Marshal.AllocHGlobal(Marshal.SizeOf<CppPanelUserInfo>());
             try
@@ -145,11 +154,9 @@ namespace HostExample
                 {
                     levelsPtr[i] = new CppAreaAuthorityLevel { AreaNumber = levels[i].Area, AuthorityLevel = levels[i].Level };
                 }
-                var info = new CppPanelUserInfo
-                {
-                    SessionId = SessionId, UserNumber = userNumber, Name = name, PinCode = pinCode, UserGroup = userGroup,
-                    AreaAuthorityLevelsArray = levelsPtr, NumAuthorityLevels = (uint)levels.Length
-                };
+                info.SessionId = SessionId;
+                info.AreaAuthorityLevelsArray = levelsPtr;
+                info.NumAuthorityLevels = (uint)levels.Length;
                 Marshal.StructureToPtr(info, infoPtr, false);
                 if (update)
                 {

@@ -1,5 +1,4 @@
 using System.Linq;
-using System.Runtime.InteropServices;
 using Facade.Structs;
 using HostExample;
 using Ixdalin.Security.Sdk.Enumerations;
@@ -40,16 +39,9 @@ namespace Facade.Tests
         {
             using var panel = new Panel();
             var client = panel.Connect();
-            var info = new CppPanelUserInfo
-            {
-                SessionId = client.SessionId, UserNumber = 6, Name = "Carol", PinCode = "4321", UserGroup = 1, Rfid = 7301955, SiteCode = 4187, CardData = 9046213
-            };
-            var infoPtr = Marshal.AllocHGlobal(Marshal.SizeOf<CppPanelUserInfo>());
-            Marshal.StructureToPtr(info, infoPtr, false);
+            var info = new CppPanelUserInfo { UserNumber = 6, Name = "Carol", PinCode = "4321", UserGroup = 1, Rfid = 7301955, SiteCode = 4187, CardData = 9046213 };
 
-            var log = Panel.FacadeLog(() => client.Facade.SendAddPanelUserCommand(infoPtr));
-            Marshal.DestroyStructure<CppPanelUserInfo>(infoPtr);
-            Marshal.FreeHGlobal(infoPtr);
+            var log = Panel.FacadeLog(() => client.SendUser(false, info));
 
             Assert.Equal(9046213u, Assert.Single(client.All<NativeClient.UserInfo>("PanelUserInfo")).Info.CardData);
             Assert.Contains(log, e => e.RenderedMessage.Contains("SendAddPanelUserCommand() SessionId"));
