@@ -61,6 +61,10 @@ namespace Facade
         /// subscribed to event log messages, so the counts of several sessions add together.
         /// </summary>
         private int _count;
+        /// <summary>
+        /// Receives the id of each destroyed session, which ends every subscription made for it.
+        /// </summary>
+        private readonly Subject<int> _destroyedSessions = new Subject<int>();
 
         /// <summary>
         /// Logging is configured before anything else. Log is then fetched again because the static
@@ -389,9 +393,8 @@ namespace Facade
         }
 
         /// <summary>
-        /// Disconnect and destroy are separate steps. Neither removes this session's entry in
-        /// _sdkErrorHandlers or its subscriptions, so those stay in place after the session is
-        /// gone.
+        /// Disconnect and destroy are separate steps. A disconnected session keeps its entry in
+        /// _sdkErrorHandlers and its subscriptions, so that it can connect again; destroy ends both.
         /// </summary>
         public void DisconnectSession(int sessionId)
         {
@@ -410,6 +413,8 @@ namespace Facade
             try
             {
                 _sessionManager.DestroySession(sessionId);
+                _destroyedSessions.OnNext(sessionId);
+                _sdkErrorHandlers.Remove(sessionId);
             }
             catch (Exception e)
             {
@@ -437,9 +442,8 @@ namespace Facade
         }
 
         /// <summary>
-        /// Each Subscribe method below keeps no handle to its subscription. Calling one twice for
-        /// the same session makes every matching event reach the callback twice, and nothing here
-        /// ends a subscription.
+        /// Calling a Subscribe method below twice for the same session makes every matching event
+        /// reach the callback twice. Every subscription ends when its session is destroyed.
         /// </summary>
         public delegate void SubscribeToAreaAddedEventDelegate(ref CppAreaAdded cppAreaAdded);
         /// <summary>
@@ -451,6 +455,7 @@ namespace Facade
         {
             _sessionManager.MessageBus.GetEvent<AreaAddedEvent>()
                 .Where(x => x.SessionId == sessionId)
+                .TakeUntil(_destroyedSessions.Where(id => id == sessionId))
                 .Subscribe(y =>
                 {
                     try
@@ -504,6 +509,7 @@ namespace Facade
         {
             _sessionManager.MessageBus.GetEvent<AreaAlarmStateEvent>()
                 .Where(x => x.SessionId == sessionId)
+                .TakeUntil(_destroyedSessions.Where(id => id == sessionId))
                 .Subscribe(y =>
                 {
                     try
@@ -556,6 +562,7 @@ namespace Facade
         {
             _sessionManager.MessageBus.GetEvent<AreaArmStateEvent>()
                 .Where(x => x.SessionId == sessionId)
+                .TakeUntil(_destroyedSessions.Where(id => id == sessionId))
                 .Subscribe(y =>
                 {
                     try
@@ -579,6 +586,7 @@ namespace Facade
         {
             _sessionManager.MessageBus.GetEvent<AreaRemovedEvent>()
                 .Where(x => x.SessionId == sessionId)
+                .TakeUntil(_destroyedSessions.Where(id => id == sessionId))
                 .Subscribe(y =>
                 {
                     try
@@ -636,6 +644,7 @@ namespace Facade
         {
             _sessionManager.MessageBus.GetEvent<AuthorityLevelAddedEvent>()
                 .Where(x => x.SessionId == sessionId)
+                .TakeUntil(_destroyedSessions.Where(id => id == sessionId))
                 .Subscribe(y =>
                 {
                     try
@@ -659,6 +668,7 @@ namespace Facade
         {
             _sessionManager.MessageBus.GetEvent<AuthorityLevelChangedEvent>()
                 .Where(x => x.SessionId == sessionId)
+                .TakeUntil(_destroyedSessions.Where(id => id == sessionId))
                 .Subscribe(y =>
                 {
                     try
@@ -687,6 +697,7 @@ namespace Facade
         {
             _sessionManager.MessageBus.GetEvent<CameraAddedEvent>()
                 .Where(x => x.SessionId == sessionId)
+                .TakeUntil(_destroyedSessions.Where(id => id == sessionId))
                 .Subscribe(y =>
                 {
                     try
@@ -710,6 +721,7 @@ namespace Facade
         {
             _sessionManager.MessageBus.GetEvent<CameraAddressChangedEvent>()
                 .Where(x => x.SessionId == sessionId)
+                .TakeUntil(_destroyedSessions.Where(id => id == sessionId))
                 .Subscribe(y =>
                 {
                     try
@@ -733,6 +745,7 @@ namespace Facade
         {
             _sessionManager.MessageBus.GetEvent<CameraRemovedEvent>()
                 .Where(x => x.SessionId == sessionId)
+                .TakeUntil(_destroyedSessions.Where(id => id == sessionId))
                 .Subscribe(y =>
                 {
                     try
@@ -757,6 +770,7 @@ namespace Facade
             Log.Info("FACADE: SubscribeToSessionConnectedEvent");
             _sessionManager.MessageBus.GetEvent<SessionConnectedEvent>()
                 .Where(x => x.SessionId == sessionId)
+                .TakeUntil(_destroyedSessions.Where(id => id == sessionId))
                 .Subscribe(y =>
                 {
                     try
@@ -781,6 +795,7 @@ namespace Facade
             Log.Info("FACADE: SubscribeToSessionConnectFailedEvent");
             _sessionManager.MessageBus.GetEvent<SessionConnectFailedEvent>()
                 .Where(x => x.SessionId == sessionId)
+                .TakeUntil(_destroyedSessions.Where(id => id == sessionId))
                 .Subscribe(y =>
                 {
                     try
@@ -805,6 +820,7 @@ namespace Facade
             Log.Info("FACADE: SubscribeToSessionClosedEvent");
             _sessionManager.MessageBus.GetEvent<SessionClosedEvent>()
                 .Where(x => x.SessionId == sessionId)
+                .TakeUntil(_destroyedSessions.Where(id => id == sessionId))
                 .Subscribe(y =>
                 {
                     try
@@ -829,6 +845,7 @@ namespace Facade
             Log.Info("FACADE: SubscribeToConnectionProgressEvent");
             _sessionManager.MessageBus.GetEvent<ConnectionProgressEvent>()
                 .Where(x => x.SessionId == sessionId)
+                .TakeUntil(_destroyedSessions.Where(id => id == sessionId))
                 .Subscribe(y =>
                 {
                     try
@@ -853,6 +870,7 @@ namespace Facade
             Log.Info("FACADE: SubscribeToFeaturesEvent");
             _sessionManager.MessageBus.GetEvent<FeaturesEvent>()
                 .Where(x => x.SessionId == sessionId)
+                .TakeUntil(_destroyedSessions.Where(id => id == sessionId))
                 .Subscribe(y =>
                 {
                     try
@@ -876,6 +894,7 @@ namespace Facade
         {
             _sessionManager.MessageBus.GetEvent<DoorAddedEvent>()
                 .Where(x => x.SessionId == sessionId)
+                .TakeUntil(_destroyedSessions.Where(id => id == sessionId))
                 .Subscribe(y =>
                 {
                     try
@@ -899,6 +918,7 @@ namespace Facade
         {
             _sessionManager.MessageBus.GetEvent<DoorStateChangedEvent>()
                 .Where(x => x.SessionId == sessionId)
+                .TakeUntil(_destroyedSessions.Where(id => id == sessionId))
                 .Subscribe(y =>
                 {
                     try
@@ -922,6 +942,7 @@ namespace Facade
         {
             _sessionManager.MessageBus.GetEvent<DoorRemovedEvent>()
                 .Where(x => x.SessionId == sessionId)
+                .TakeUntil(_destroyedSessions.Where(id => id == sessionId))
                 .Subscribe(y =>
                 {
                     try
@@ -968,6 +989,7 @@ namespace Facade
             _sdkErrorHandlers.Add(sessionId, callback);
             _sessionManager.MessageBus.GetEvent<SdkErrorEvent>()
                 .Where(x => x.SessionId == sessionId)
+                .TakeUntil(_destroyedSessions.Where(id => id == sessionId))
                 .Subscribe(y =>
                 {
                     try
@@ -1001,6 +1023,7 @@ namespace Facade
             Log.Info("FACADE: RegisterForOperationFailedEvent");
             _sessionManager.MessageBus.GetEvent<OperationFailedEvent>()
                 .Where(x => x.SessionId == sessionId)
+                .TakeUntil(_destroyedSessions.Where(id => id == sessionId))
                 .Subscribe(y =>
                 {
                     try
@@ -1028,6 +1051,7 @@ namespace Facade
         {
             _sessionManager.MessageBus.GetEvent<EventLogMessageEvent>()
                 .Where(x => x.SessionId == sessionId)
+                .TakeUntil(_destroyedSessions.Where(id => id == sessionId))
                 .Subscribe(y =>
                 {
                     try
@@ -1066,6 +1090,7 @@ namespace Facade
         {
             _sessionManager.MessageBus.GetEvent<EntityTextChangedEvent>()
                 .Where(x => x.SessionId == sessionId)
+                .TakeUntil(_destroyedSessions.Where(id => id == sessionId))
                 .Subscribe(y =>
                 {
                     try
@@ -1089,6 +1114,7 @@ namespace Facade
         {
             _sessionManager.MessageBus.GetEvent<PointAreaChangedEvent>()
                 .Where(x => x.SessionId == sessionId)
+                .TakeUntil(_destroyedSessions.Where(id => id == sessionId))
                 .Subscribe(y =>
                 {
                     try
@@ -1200,6 +1226,7 @@ namespace Facade
         {
             _sessionManager.MessageBus.GetEvent<OutputAddedEvent>()
                 .Where(x => x.SessionId == sessionId)
+                .TakeUntil(_destroyedSessions.Where(id => id == sessionId))
                 .Subscribe(y =>
                 {
                     try
@@ -1223,6 +1250,7 @@ namespace Facade
         {
             _sessionManager.MessageBus.GetEvent<OutputRemovedEvent>()
                 .Where(x => x.SessionId == sessionId)
+                .TakeUntil(_destroyedSessions.Where(id => id == sessionId))
                 .Subscribe(y =>
                 {
                     try
@@ -1246,6 +1274,7 @@ namespace Facade
         {
             _sessionManager.MessageBus.GetEvent<OutputStateChangedEvent>()
                 .Where(x => x.SessionId == sessionId)
+                .TakeUntil(_destroyedSessions.Where(id => id == sessionId))
                 .Subscribe(y =>
                 {
                     try
@@ -1270,6 +1299,7 @@ namespace Facade
             Log.Info("FACADE: SubscribeToBatteryStateChangedEvent");
             _sessionManager.MessageBus.GetEvent<BatteryStateChangedEvent>()
                 .Where(x => x.SessionId == sessionId)
+                .TakeUntil(_destroyedSessions.Where(id => id == sessionId))
                 .Subscribe(y =>
                 {
                     try
@@ -1294,6 +1324,7 @@ namespace Facade
             Log.Info("FACADE: SubscribeToPowerStateChangedEvent");
             _sessionManager.MessageBus.GetEvent<PowerStateChangedEvent>()
                 .Where(x => x.SessionId == sessionId)
+                .TakeUntil(_destroyedSessions.Where(id => id == sessionId))
                 .Subscribe(y =>
                 {
                     try
@@ -1318,6 +1349,7 @@ namespace Facade
             Log.Info("FACADE: SubscribeToPanelTimeEvent");
             _sessionManager.MessageBus.GetEvent<PanelTimeEvent>()
                 .Where(x => x.SessionId == sessionId)
+                .TakeUntil(_destroyedSessions.Where(id => id == sessionId))
                 .Subscribe(y =>
                 {
                     try
@@ -1354,6 +1386,7 @@ namespace Facade
             Log.Info("FACADE: SubscribeToEventLogChangedEvent");
             _sessionManager.MessageBus.GetEvent<EventLogStateChangedEvent>()
                 .Where(x => x.SessionId == sessionId)
+                .TakeUntil(_destroyedSessions.Where(id => id == sessionId))
                 .Subscribe(y =>
                 {
                     try
@@ -1408,6 +1441,7 @@ namespace Facade
         {
             _sessionManager.MessageBus.GetEvent<PointAddedEvent>()
                 .Where(x => x.SessionId == sessionId)
+                .TakeUntil(_destroyedSessions.Where(id => id == sessionId))
                 .Subscribe(y =>
                 {
                     try
@@ -1431,6 +1465,7 @@ namespace Facade
         {
             _sessionManager.MessageBus.GetEvent<PointStateChangedEvent>()
                 .Where(x => x.SessionId == sessionId)
+                .TakeUntil(_destroyedSessions.Where(id => id == sessionId))
                 .Subscribe(y =>
                 {
                     try
@@ -1454,6 +1489,7 @@ namespace Facade
         {
             _sessionManager.MessageBus.GetEvent<PointRemovedEvent>()
                 .Where(x => x.SessionId == sessionId)
+                .TakeUntil(_destroyedSessions.Where(id => id == sessionId))
                 .Subscribe(y =>
                 {
                     try
@@ -1652,6 +1688,7 @@ namespace Facade
         {
             _sessionManager.MessageBus.GetEvent<PanelUsersAddedEvent>()
                 .Where(x => x.SessionId == sessionId)
+                .TakeUntil(_destroyedSessions.Where(id => id == sessionId))
                 .Subscribe(y =>
                 {
                     Console.WriteLine("panel user added event");
@@ -1694,6 +1731,7 @@ namespace Facade
         {
             _sessionManager.MessageBus.GetEvent<PanelUserDeletedEvent>()
                 .Where(x => x.SessionId == sessionId)
+                .TakeUntil(_destroyedSessions.Where(id => id == sessionId))
                 .Subscribe(y =>
                 {
                     try
@@ -1724,6 +1762,7 @@ namespace Facade
         {
             _sessionManager.MessageBus.GetEvent<PanelUserInfoEvent>()   // This PanelUserInfoEvent is Fired after User Added/Updated
                 .Where(x => x.SessionId == sessionId)
+                .TakeUntil(_destroyedSessions.Where(id => id == sessionId))
                 .Subscribe(y =>
                 {
                     try
@@ -1782,6 +1821,7 @@ namespace Facade
             // summary struct. The native name and the SDK event name differ.
             _sessionManager.MessageBus.GetEvent<PanelUserUpdatedEvent>()       // This PanelUserUpdatedEvent is Fired after either User Added / Updated
                 .Where(x => x.SessionId == sessionId)
+                .TakeUntil(_destroyedSessions.Where(id => id == sessionId))
                 .Subscribe(y =>
                 {
                     try
