@@ -11,7 +11,7 @@ namespace Ixdalin.FeatureBits
         Area,
         Door,
         Output,
-        Shedule,
+        Schedule,
         Point,
         RemoteAccess,
         AdminDiagnostics,

@@ -228,11 +228,11 @@ namespace Ixdalin.FeatureBits
         /// </summary>
         private DateTime BuildDateTime(byte[] dateTimeBytes)
         {   
-            byte convertedDate = dateTimeBytes[3];
+            byte hour = dateTimeBytes[3];
             // An hour of 24 is treated as midnight of the same date, because DateTime rejects hour
             // 24.
-            if (convertedDate == 24) convertedDate = 00;
-            var dateTime = new DateTime(2000 + dateTimeBytes[2], dateTimeBytes[0], dateTimeBytes[1], convertedDate, dateTimeBytes[4], 0);
+            if (hour == 24) hour = 00;
+            var dateTime = new DateTime(2000 + dateTimeBytes[2], dateTimeBytes[0], dateTimeBytes[1], hour, dateTimeBytes[4], 0);
             return dateTime;
         }
 
@@ -242,15 +242,15 @@ namespace Ixdalin.FeatureBits
         /// </summary>
         internal static IxdalinVersion GetVersionFromBytes(IEnumerable<byte> versionBytes)
         {
-            var enumerable = versionBytes.ToArray();
+            var bytes = versionBytes.ToArray();
 
-            if (enumerable.Length != 4)
+            if (bytes.Length != 4)
             {
                 throw new ArgumentException(
                     "<{_sessionId}> Version should be 4 bytes", nameof(versionBytes));
             }
 
-            return new IxdalinVersion(enumerable[0], enumerable[1], (enumerable[3]*0x100 + enumerable[2]));
+            return new IxdalinVersion(bytes[0], bytes[1], (bytes[3]*0x100 + bytes[2]));
         }
 
         /// <summary>

@@ -36,7 +36,7 @@ namespace Ixdalin.FeatureBits
             new CommandFormat() { FormatNumber = 1, ByteNumber = 1,  BitNumber = 6,  Description = "CHeck encryption" }
             });
 
-        public static readonly PanelCommands TerminstaeSessionCommand = new PanelCommands(CommandCodes.TerminateSession, "Terminate session", CommandGroups.Unauthenticated, new List<CommandFormat>() {
+        public static readonly PanelCommands TerminateSessionCommand = new PanelCommands(CommandCodes.TerminateSession, "Terminate session", CommandGroups.Unauthenticated, new List<CommandFormat>() {
             new CommandFormat() { FormatNumber = 1, ByteNumber = 1,  BitNumber = 7,  Description = "Terminate session" }
             });
 
@@ -58,12 +58,12 @@ namespace Ixdalin.FeatureBits
             new CommandFormat() { FormatNumber = 2, ByteNumber = 2, BitNumber = 4,   Description = "Request Alarm Memory Summary with Tamper" }
             });
 
-        public static readonly PanelCommands RequestAllowedAreasforAreaActionCommand = new PanelCommands(CommandCodes.RequestAllowedAreasForAreaAction, "Request Allowed Areas for Area Action ", CommandGroups.Area , new List<CommandFormat>() {
+        public static readonly PanelCommands RequestAllowedAreasForAreaActionCommand = new PanelCommands(CommandCodes.RequestAllowedAreasForAreaAction, "Request Allowed Areas for Area Action ", CommandGroups.Area , new List<CommandFormat>() {
             new CommandFormat() { FormatNumber = 1, ByteNumber = 2,  BitNumber = 5,   Description = "Request single action" },
             new CommandFormat() { FormatNumber = 2, ByteNumber = 2,  BitNumber = 6,   Description = "Request multiple actions" }
             });
 
-        public static readonly PanelCommands RequestAllowedDoorsforDoorActionCommand = new PanelCommands(CommandCodes.RequestAllowedDoorsForDoorAction, "Request Allowed Doors for Door Action ", CommandGroups.Door , new List<CommandFormat>() {
+        public static readonly PanelCommands RequestAllowedDoorsForDoorActionCommand = new PanelCommands(CommandCodes.RequestAllowedDoorsForDoorAction, "Request Allowed Doors for Door Action ", CommandGroups.Door , new List<CommandFormat>() {
             new CommandFormat() { FormatNumber = 1, ByteNumber = 2,  BitNumber = 7,   Description = "Request single action" },
             new CommandFormat() { FormatNumber = 2, ByteNumber = 2,  BitNumber = 8,   Description = "Request multiple actions" }
             });
@@ -498,7 +498,7 @@ namespace Ixdalin.FeatureBits
             new CommandFormat() { FormatNumber = 1, ByteNumber = 16,  BitNumber = 4,   Description = "Request User Information " }
         });
 
-        public static readonly PanelCommands SetUserInformationCommandCommand = new PanelCommands(CommandCodes.SetUserInformation , "Set User Information Command ", CommandGroups.Users, new List<CommandFormat>() {
+        public static readonly PanelCommands SetUserInformationCommand = new PanelCommands(CommandCodes.SetUserInformation , "Set User Information Command ", CommandGroups.Users, new List<CommandFormat>() {
             new CommandFormat() { FormatNumber = 1, ByteNumber = 16,  BitNumber = 5,   Description = "Set User Information Command " }
             });
 
@@ -636,12 +636,12 @@ namespace Ixdalin.FeatureBits
             new CommandFormat() { FormatNumber = 5, ByteNumber = 20,  BitNumber = 4,   Description = "Remove"}
         });
 
-        public static readonly PanelCommands GetThermostatStatusCommand = new PanelCommands(CommandCodes.GetThermostatStatus, "Get Thermostat Status ", CommandGroups.Shedule, new List<CommandFormat>()
+        public static readonly PanelCommands GetThermostatStatusCommand = new PanelCommands(CommandCodes.GetThermostatStatus, "Get Thermostat Status ", CommandGroups.Schedule, new List<CommandFormat>()
         {
             new CommandFormat() { FormatNumber = 1, ByteNumber = 20,  BitNumber = 5,   Description = "Get Thermostat Status " }
         });
 
-        public static readonly PanelCommands SetThermostatStatusCommand = new PanelCommands(CommandCodes.SetThermostatStatus, "Set Thermostat Status ", CommandGroups.Shedule, new List<CommandFormat>()
+        public static readonly PanelCommands SetThermostatStatusCommand = new PanelCommands(CommandCodes.SetThermostatStatus, "Set Thermostat Status ", CommandGroups.Schedule, new List<CommandFormat>()
         {
             new CommandFormat() { FormatNumber = 1, ByteNumber = 20,  BitNumber = 6,   Description = "Set Thermostat Status " }
         });
@@ -787,7 +787,7 @@ namespace Ixdalin.FeatureBits
             new CommandFormat() { FormatNumber = 1, ByteNumber = 26,  BitNumber = 1,   Description = "User Names" }
         });
 
-        public static readonly PanelCommands SetupEnginieeringLogRetrieveCommand = new PanelCommands(CommandCodes.SetupEngineeringLogRetrieve, "Setup Engineering Log Retrieve", CommandGroups.AdminAccess, new List<CommandFormat>()
+        public static readonly PanelCommands SetupEngineeringLogRetrieveCommand = new PanelCommands(CommandCodes.SetupEngineeringLogRetrieve, "Setup Engineering Log Retrieve", CommandGroups.AdminAccess, new List<CommandFormat>()
         {
             new CommandFormat() { FormatNumber = 1, ByteNumber = 26,  BitNumber = 2,   Description = "Setup" }
         });

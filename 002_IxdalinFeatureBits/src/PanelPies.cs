@@ -49,14 +49,14 @@ namespace Ixdalin.FeatureBits
         public static readonly PanelPies AreaArmingState = new PanelPies(PieCodes.AreaArmingState, "Area Arming State", 1, 5);
         public static readonly PanelPies AreaReadyState = new PanelPies(PieCodes.AreaReadyState, "Area Ready State", 1, 6);
         public static readonly PanelPies OutputState = new PanelPies(PieCodes.OutputState, "Output State", 1, 7);
-        public static readonly PanelPies DPointState = new PanelPies(PieCodes.PointState, "Point State", 1, 8);
+        public static readonly PanelPies PointState = new PanelPies(PieCodes.PointState, "Point State", 1, 8);
 
         /// <summary>
         /// Code n maps to byte n / 8 + 1 and bit n % 8 + 1, e.g. 13 gives byte 2, bit 6.
         /// </summary>
         public static readonly PanelPies DoorState = new PanelPies(PieCodes.DoorState, "Door State", 2, 1);
 
-        public static readonly PanelPies WalkStateTest = new PanelPies(PieCodes.WalkTest, "Walk Text", 2, 2);
+        public static readonly PanelPies WalkTest = new PanelPies(PieCodes.WalkTest, "Walk Text", 2, 2);
 
         public static readonly PanelPies PanelStatus = new PanelPies(PieCodes.PanelStatus, "Panel Status", 2, 3);
         public static readonly PanelPies WirelessLearnMode = new PanelPies(PieCodes.WirelessLearnMode, "WirelessLearnMode", 2, 4);

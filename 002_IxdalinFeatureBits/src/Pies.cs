@@ -20,7 +20,7 @@ namespace Ixdalin.FeatureBits
         PointState = 256,
         RequestWalkTest = 512,
         SystemState = 1024,
-        WirelessLeareMode = 2048,
+        WirelessLearnMode = 2048,
         ExtendedPointState = 4096
     }
 }
