@@ -10,9 +10,7 @@ namespace Ixdalin.FeatureBits
     {
         public static bool IsBitOn(this byte b, int bitNumber)
         {
-            // Non-short-circuit OR is used, but both sides are plain comparisons, so the result is
-            // the same.
-            if (bitNumber < 1 | bitNumber > 8)
+            if (bitNumber < 1 || bitNumber > 8)
             {
                 throw new ArgumentOutOfRangeException(nameof(bitNumber), "Bit number must be 1 to 8");
             }
@@ -23,7 +21,7 @@ namespace Ixdalin.FeatureBits
 
         public static byte SetBitOn(this byte b, int bitNumber)
         {
-            if (bitNumber < 1 | bitNumber > 8)
+            if (bitNumber < 1 || bitNumber > 8)
             {
                 throw new ArgumentOutOfRangeException(nameof(bitNumber), "Bit number must be 1 to 8");
             }
@@ -34,7 +32,7 @@ namespace Ixdalin.FeatureBits
 
         public static byte SetBitOff(this byte b, int bitNumber)
         {
-            if (bitNumber < 1 | bitNumber > 8)
+            if (bitNumber < 1 || bitNumber > 8)
             {
                 throw new ArgumentOutOfRangeException(nameof(bitNumber), "Bit number must be 1 to 8");
             }
@@ -49,7 +47,7 @@ namespace Ixdalin.FeatureBits
         /// </summary>
         private static int GetShiftValue(int bitNumber)
         {
-            return bitNumber + ((((bitNumber - 4) * 2)) * -1);
+            return 8 - bitNumber;
         }
 
         public static bool IsNullOrEmpty(this byte[] b)

@@ -14,7 +14,6 @@ namespace Ixdalin.FeatureBits
         private readonly byte[] _pieBits;
         private readonly byte[] _protocolBits;
         private readonly byte[] _panelInfoBits;
-        private int _commandCount;
 
         /// <summary>
         /// Each bitmask is padded with zero bytes to the length the known codes need, so later
@@ -193,7 +192,7 @@ namespace Ixdalin.FeatureBits
         }
 
         /// <summary>
-        /// Layout: byte 0 is the product id. Bytes 1-4, 5-9 and 9-12 are the three versions. Byte
+        /// Layout: byte 0 is the product id. Bytes 1-4, 5-8 and 9-12 are the three versions. Byte
         /// 13 holds the busy flags in its low three bits. Bytes 14-18 are the clock, bytes 19-22
         /// are the ALink version, and bytes 23 onward are the firmware version. Fewer than 23 bytes
         /// makes this throw.
@@ -231,9 +230,8 @@ namespace Ixdalin.FeatureBits
             byte hour = dateTimeBytes[3];
             // An hour of 24 is treated as midnight of the same date, because DateTime rejects hour
             // 24.
-            if (hour == 24) hour = 00;
-            var dateTime = new DateTime(2000 + dateTimeBytes[2], dateTimeBytes[0], dateTimeBytes[1], hour, dateTimeBytes[4], 0);
-            return dateTime;
+            if (hour == 24) hour = 0;
+            return new DateTime(2000 + dateTimeBytes[2], dateTimeBytes[0], dateTimeBytes[1], hour, dateTimeBytes[4], 0);
         }
 
         /// <summary>
