@@ -82,10 +82,10 @@ namespace Facade
             };
 
             // Get AreaAlarm with the specific AreaNumber from cache
-            var areaAlarmCache = _areaAlarms.FirstOrDefault(x => x.AreaNumber == areaAlarmStateEvent.AreaNumber && x.SessionId == areaAlarmStateEvent.SessionId);
+            var cachedAreaAlarm = _areaAlarms.FirstOrDefault(x => x.AreaNumber == areaAlarmStateEvent.AreaNumber && x.SessionId == areaAlarmStateEvent.SessionId);
             // An area never registered through AddArea for this session gets no diff, and the
             // event is not stored: both lists come back empty and the cache is left unchanged.
-            if (areaAlarmCache != null)
+            if (cachedAreaAlarm != null)
             {
                 // calculate list of removed alarms
                 var alarmsRemoved = new List<CppAlarm>();
@@ -93,7 +93,7 @@ namespace Facade
                 // only in ItemType count as the same. The HashSet uses default reference equality,
                 // not CppAlarmComparer, so it does not collapse such duplicates.
                 var areaAlarmStateEventAlarmRemovedCache = new HashSet<CppAlarm>(areaAlarmStateEventNewAlarmsCache.Select(s => s));
-                foreach (var cacheAlarm in areaAlarmCache.CppAlarms())
+                foreach (var cacheAlarm in cachedAreaAlarm.CppAlarms())
                 {
                     var found = false;
                     foreach (var newAlarm in areaAlarmStateEventAlarmRemovedCache)
@@ -112,7 +112,7 @@ namespace Facade
 
                 // calculate list of added alarms
                 var alarmsAdded = new List<CppAlarm>();
-                var areaAlarmCacheAddedCacheAlarms = new HashSet<CppAlarm>(areaAlarmCache.CppAlarms().Select(s => s));
+                var areaAlarmCacheAddedCacheAlarms = new HashSet<CppAlarm>(cachedAreaAlarm.CppAlarms().Select(s => s));
                 foreach (var newAlarm in areaAlarmStateEventNewAlarmsCache)
                 {
                     var found = false;
@@ -131,7 +131,7 @@ namespace Facade
                 updatedAlarms.AddedAlarms = alarmsAdded;
 
                 // Update the cache (i.e. replace the existing AreaAlarm with the data from areaAlarmStateEvent)
-                areaAlarmCache.ResetAlarmCache(areaAlarmStateEventNewAlarmsCache);
+                cachedAreaAlarm.ResetAlarmCache(areaAlarmStateEventNewAlarmsCache);
             }
 
             DumpCacheToConsole("ALARM CACHE DUMP END:    UpdateAreaAlarms - After Processing AreaAlarmStateEvent");

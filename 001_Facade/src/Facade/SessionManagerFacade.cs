@@ -375,9 +375,9 @@ namespace Facade
             // requestedEvent is non-null only if at least one flag was set. With every flag off
             // the log loop is skipped, but the connect still goes ahead with an empty list.
             if (requestedEvent!=null)
-                foreach (var fooEvent in requestedEvents)
+                foreach (var convertedEvent in requestedEvents)
                 {
-                    Log.Info($"Facade list conversion {fooEvent.PanelEvent}:{fooEvent.ToString()}");
+                    Log.Info($"Facade list conversion {convertedEvent.PanelEvent}:{convertedEvent.ToString()}");
                 }
 
             try
@@ -554,10 +554,7 @@ namespace Facade
                 });
         }
 
-        /// <summary>
-        /// The parameter and local names say AreaAdded, but the struct carries the arm state.
-        /// </summary>
-        public delegate void SubscribeToAreaArmStateEventDelegate(ref CppAreaArmState cppAreaAdded);
+        public delegate void SubscribeToAreaArmStateEventDelegate(ref CppAreaArmState cppAreaArmState);
         public void SubscribeToAreaArmStateEvent(int sessionId, IntPtr callback)
         {
             _sessionManager.MessageBus.GetEvent<AreaArmStateEvent>()
@@ -567,9 +564,9 @@ namespace Facade
                 {
                     try
                     {
-                        var cppAreaAdded = _mapper.Map<CppAreaArmState>(y);
+                        var cppAreaArmState = _mapper.Map<CppAreaArmState>(y);
                         var areaArmState = Marshal.GetDelegateForFunctionPointer<SubscribeToAreaArmStateEventDelegate>(callback);
-                        areaArmState(ref cppAreaAdded);
+                        areaArmState(ref cppAreaArmState);
                     }
 
                     catch (Exception ex)
@@ -650,8 +647,8 @@ namespace Facade
                     try
                     {
                         var cppAuthorityLevelAdded = _mapper.Map<CppAuthorityLevelAdded>(y);
-                        var areaAuthorityLevelAdded = Marshal.GetDelegateForFunctionPointer<SubscribeToAuthorityLevelAddedEventDelegate>(callback);
-                        areaAuthorityLevelAdded(ref cppAuthorityLevelAdded);
+                        var authorityLevelAdded = Marshal.GetDelegateForFunctionPointer<SubscribeToAuthorityLevelAddedEventDelegate>(callback);
+                        authorityLevelAdded(ref cppAuthorityLevelAdded);
                     }
 
                     catch (Exception ex)
@@ -678,8 +675,8 @@ namespace Facade
                         // so they are recorded even if the callback throws.
                         Dumper.DumpAuthorities(y.AuthorityLevel);
 
-                        var areaAuthorityLevelChanged = Marshal.GetDelegateForFunctionPointer<SubscribeToAuthorityLevelChangedEventDelegate>(callback);
-                        areaAuthorityLevelChanged(ref cppAuthorityLevelChanged);
+                        var authorityLevelChanged = Marshal.GetDelegateForFunctionPointer<SubscribeToAuthorityLevelChangedEventDelegate>(callback);
+                        authorityLevelChanged(ref cppAuthorityLevelChanged);
 
                     }
 
@@ -1471,8 +1468,8 @@ namespace Facade
                     try
                     {
                         var cppPointStateChanged = _mapper.Map<CppPointStateChanged>(y);
-                        var pointAdded = Marshal.GetDelegateForFunctionPointer<SubscribeToPointStateChangedEventDelegate>(callback);
-                        pointAdded(ref cppPointStateChanged);
+                        var pointStateChanged = Marshal.GetDelegateForFunctionPointer<SubscribeToPointStateChangedEventDelegate>(callback);
+                        pointStateChanged(ref cppPointStateChanged);
                     }
 
                     catch (Exception ex)
@@ -1737,8 +1734,8 @@ namespace Facade
                     try
                     {
                         var cppPanelUserDeleted = _mapper.Map<CppPanelUserDeleted>(y);
-                        var usersAdded = Marshal.GetDelegateForFunctionPointer<SubscribeToPanelUserDeletedEventDelegate>(callback);
-                        usersAdded(ref cppPanelUserDeleted);
+                        var userDeleted = Marshal.GetDelegateForFunctionPointer<SubscribeToPanelUserDeletedEventDelegate>(callback);
+                        userDeleted(ref cppPanelUserDeleted);
                     }
 
                     catch (Exception ex)

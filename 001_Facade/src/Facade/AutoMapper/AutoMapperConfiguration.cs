@@ -33,7 +33,7 @@ namespace Facade.AutoMapper
         /// Seconds are the finest unit kept; milliseconds and the DateTime kind are dropped, and
         /// SessionId stays zero.
         /// </summary>
-        public static CppPanelTime ToPaneTime(this DateTime from)
+        public static CppPanelTime ToPanelTime(this DateTime from)
         {
             return new CppPanelTime
             {
@@ -67,7 +67,7 @@ namespace Facade.AutoMapper
                 cfg.CreateMap<PanelFirmwareVersion, CppPanelFirmwareVersion>();
                 // The reverse map throws ArgumentOutOfRangeException if any field is out of range,
                 // for example Month 0 from an unset native struct.
-                cfg.CreateMap<DateTime, CppPanelTime>().ConvertUsing(s => s.ToPaneTime());
+                cfg.CreateMap<DateTime, CppPanelTime>().ConvertUsing(s => s.ToPanelTime());
                 cfg.CreateMap<CppPanelTime, DateTime>().ConvertUsing(s => new DateTime(s.Year, s.Month, s.Day, s.Hour, s.Minute, s.Second));
                 // The text form of the result goes in ActionResultMessage so native clients can
                 // display it without an enum table.
