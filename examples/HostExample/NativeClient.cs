@@ -4,6 +4,7 @@ using System.Linq;
 using System.Runtime.InteropServices;
 using Facade;
 using Facade.Structs;
+using Ixdalin.Security.Sdk.Enumerations;
 using F = Facade.SessionManagerFacade;
 
 namespace HostExample
@@ -15,7 +16,7 @@ namespace HostExample
     /// </summary>
     public sealed unsafe class NativeClient
     {
-        public const int TransportTls = 2;
+        public const int TransportTls = (int)TransportTypes.Tls;
 
         /// <summary>
         /// The user numbers a users-added callback pointed at, copied while the call lasted.

@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using HostExample;
+using Ixdalin.TransportProvider;
 
 // The native client's part: initialise a session, register every callback, connect with every monitor
 // on, then run one facade command per line of standard input until its end.
@@ -14,14 +15,13 @@ if (args.Length != 3 || !int.TryParse(args[1], out var port))
     return 1;
 }
 
-const string PanelFileVariable = "IXDALIN_PANEL_FILE";
-if (Environment.GetEnvironmentVariable(PanelFileVariable) == null)
+if (Environment.GetEnvironmentVariable(TransportProviderFactory.PanelFileVariable) == null)
 {
     var copy = Path.Combine(Path.GetTempPath(), "HostExample-panel.json");
     File.Copy(Path.Combine(AppContext.BaseDirectory, "panel.json"), copy, true);
-    Environment.SetEnvironmentVariable(PanelFileVariable, copy);
+    Environment.SetEnvironmentVariable(TransportProviderFactory.PanelFileVariable, copy);
 }
-Console.WriteLine($"Panel file: {Environment.GetEnvironmentVariable(PanelFileVariable)}");
+Console.WriteLine($"Panel file: {Environment.GetEnvironmentVariable(TransportProviderFactory.PanelFileVariable)}");
 
 var client = new NativeClient();
 client.Received += (name, value) => Console.WriteLine($"{name}: {Describe(value)}");

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Text.Json.Nodes;
 using Facade.Structs;
 using HostExample;
+using Ixdalin.TransportProvider;
 
 // The panel file setting is process-wide, so the facade tests run one at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -23,7 +24,7 @@ namespace Facade.Tests
         public Panel()
         {
             File.Copy(Path.Combine(AppContext.BaseDirectory, "panel.json"), FilePath, true);
-            Environment.SetEnvironmentVariable("IXDALIN_PANEL_FILE", FilePath);
+            Environment.SetEnvironmentVariable(TransportProviderFactory.PanelFileVariable, FilePath);
         }
 
         public string FilePath { get; } = Path.Combine(Path.GetTempPath(), $"panel-{Guid.NewGuid():N}.json");

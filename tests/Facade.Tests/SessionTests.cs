@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using Facade.Structs;
 using HostExample;
+using Ixdalin.Security.Sdk.Enumerations;
 
 namespace Facade.Tests
 {
@@ -104,7 +105,7 @@ namespace Facade.Tests
         [Theory]
         [InlineData(Panel.Passcode + "1", Panel.Port, NativeClient.TransportTls, 3, "AuthenticationFailed")]
         [InlineData(Panel.Passcode, Panel.Port + 1, NativeClient.TransportTls, 1, "NoPanelAtAddress")]
-        [InlineData(Panel.Passcode, Panel.Port, 1, 2, "TransportNotSupported")]
+        [InlineData(Panel.Passcode, Panel.Port, (int)TransportTypes.Tcp, 2, "TransportNotSupported")]
         public void AConnectThePanelRefusesReachesTheConnectFailedCallback(string passcode, int port, int transport, int result, string resultText)
         {
             using var panel = new Panel();
@@ -137,7 +138,7 @@ namespace Facade.Tests
             second.Initialize(Panel.Address, Panel.Port, Panel.Passcode);
             second.Connect(NativeClient.AllMonitors(-1));
             var failed = Assert.Single(second.All<CppEventSessionConnectFailed>("SessionConnectFailed"));
-            Assert.Equal(4, failed.ActionResult);
+            Assert.Equal((int)ActionResults.Exception, failed.ActionResult);
             Assert.Contains(Path.GetFileName(panel.FilePath), failed.ExceptionMessage);
         }
 

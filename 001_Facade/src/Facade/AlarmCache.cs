@@ -92,7 +92,7 @@ namespace Facade
                 // Matching below compares only AlarmType and ItemNumber, so two alarms differing
                 // only in ItemType count as the same. The HashSet uses default reference equality,
                 // not CppAlarmComparer, so it does not collapse such duplicates.
-                var areaAlarmStateEventAlarmRemovedCache = new HashSet<CppAlarm>(areaAlarmStateEventNewAlarmsCache.Select(s => s));
+                var areaAlarmStateEventAlarmRemovedCache = new HashSet<CppAlarm>(areaAlarmStateEventNewAlarmsCache);
                 foreach (var cacheAlarm in cachedAreaAlarm.CppAlarms())
                 {
                     var found = false;
@@ -112,7 +112,7 @@ namespace Facade
 
                 // calculate list of added alarms
                 var alarmsAdded = new List<CppAlarm>();
-                var areaAlarmCacheAddedCacheAlarms = new HashSet<CppAlarm>(cachedAreaAlarm.CppAlarms().Select(s => s));
+                var areaAlarmCacheAddedCacheAlarms = new HashSet<CppAlarm>(cachedAreaAlarm.CppAlarms());
                 foreach (var newAlarm in areaAlarmStateEventNewAlarmsCache)
                 {
                     var found = false;

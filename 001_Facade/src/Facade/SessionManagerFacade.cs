@@ -167,8 +167,7 @@ namespace Facade
         public Structs.CppIxdalinVersion GetVersion()
         {
             var ver = GetType().Assembly.GetName().Version;
-            var cppVer = new Structs.CppIxdalinVersion { Major = ver.Major, Minor = ver.Minor, Micro = ver.Build };
-            return cppVer;
+            return new Structs.CppIxdalinVersion { Major = ver.Major, Minor = ver.Minor, Micro = ver.Build };
         }
 
         /// <summary>
@@ -179,8 +178,7 @@ namespace Facade
         public int InitializeSession(ref CppSdkProfile sdkConnectProfile)
         {
             var convertedSdkProfile = _mapper.Map<Ixdalin.Security.Sdk.Dtos.SdkProfile>(sdkConnectProfile);
-            var sessionId = _sessionManager.InitializeSession(convertedSdkProfile, new NullSessionLogger(), 5 * 1000);
-            return sessionId;
+            return _sessionManager.InitializeSession(convertedSdkProfile, new NullSessionLogger(), 5 * 1000);
         }
 
         /// <summary>

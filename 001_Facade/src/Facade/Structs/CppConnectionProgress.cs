@@ -9,7 +9,7 @@ namespace Facade.Structs
     public struct CppConnectionProgress
     {
         public int SessionId;
-        public int ConnectionPhase;     // Mode l or 2     
+        public int ConnectionPhase;     // Mode 1 or 2     
         public int Progress;            // Bitmask representing Action results of Connect/Authenticate
         public int ActionResults;
     }
